@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using Grasshopper.Kernel;
+using Brinofen;
+using Brinofen.Xml;
+using MxFGrasshopper.Resources;
+
+namespace MxFGrasshopper
+{
+   public class DeconstructModel : GH_Component
+   {
+      private int _idxModel;
+      private int _idxNodes;
+      private int _idxMembers;
+      private int _idxSupports;
+      private int _idxLoads;
+
+      public DeconstructModel() : base("Model: Deconstruct", "Model: Deconstruct",
+         "Deconstruct the MatrixFrame model", Defines.MxFrameName, "Deconstruct")
+      {
+      }
+
+      protected override void RegisterInputParams(GH_InputParamManager pManager)
+      {
+         pManager.AddParameter(new ModelParam(), "Model", "M", "Model", GH_ParamAccess.item);
+      }
+
+      protected override void RegisterOutputParams(GH_OutputParamManager pManager)
+      {
+         _idxModel = pManager.AddParameter(new ModelParam(), "Model", "Model", "Model", GH_ParamAccess.item);
+         _idxNodes = pManager.AddParameter(new NodeParam(), "Nodes", "Nodes", "Nodes", GH_ParamAccess.list);
+         _idxMembers = pManager.AddParameter(new MemberParam(), "Members", "Members", "Members", GH_ParamAccess.list);
+         _idxSupports = pManager.AddParameter(new SupportParam(), "Supports", "Supports", "Supports", GH_ParamAccess.list);
+         _idxLoads = pManager.AddParameter(new LoadParam(), "Loads", "Loads", "Loads", GH_ParamAccess.list);
+      }
+
+      protected override void SolveInstance(IGH_DataAccess da)
+      {
+         ModelGoo model = null;
+         if (!da.GetData(0, ref model))
+         {
+            return;
+         }
+
+         var structure = model.Value.MxModel.Structure;
+
+         var nodesGoo = structure.ListNodes.ToDictionary(n => n.id, n => new NodeGoo(NodeData.ExtractFrom(n)));
+         var loadsGoo = structure.ListLoads.Select(mxL => new LoadGoo(LoadData.ExtractFrom(mxL, structure))).ToList();
+
+         string SuppVal(string sVal)
+         {
+            return StructureUtils.SpringValFromInternal(sVal);
+         }
+
+         var membersGoo = new Dictionary<int, MemberGoo>();
+         var suppoGoo = new List<SupportGoo>();
+
+         foreach (var mbr in structure.ListMembers)
+         {
+            nodesGoo.TryGetValue(mbr.nb, out var nb);
+            nodesGoo.TryGetValue(mbr.ne, out var ng);
+            var mData = new MemberData(nb, ng, mbr.s, mbr.descr, new List<object>() { mbr.r }, mbr.id);
+            membersGoo.Add(mbr.id, new MemberGoo(mData));
+         }
+
+         foreach (var suppo in structure.ListSupports)
+         {
+            object basis;
+            if (suppo.IsOnNode())
+            {
+               basis = nodesGoo.TryGetValue(suppo.nBase, out var n) ? (object)n : null;
+            }
+            else
+            {
+               basis = membersGoo.TryGetValue(suppo.nBase, out var m) ? (object)m : null;
+            }
+
+            var sup = new SupportData(SuppVal(suppo.XTranslation), SuppVal(suppo.YTranslation), SuppVal(suppo.ZTranslation),
+               SuppVal(suppo.XRotation), SuppVal(suppo.YRotation), SuppVal(suppo.ZRotation),
+               suppo.dAngleXr, suppo.dAngleYr, suppo.dAngleZr, 
+               basis, suppo.sPos, suppo.sDescr, suppo.nID);
+            
+            suppoGoo.Add(new SupportGoo(sup));
+         }
+
+         da.SetData(_idxModel, model);
+         da.SetDataList(_idxNodes, nodesGoo.Values.ToList());
+         da.SetDataList(_idxMembers, membersGoo.Values.ToList());
+         da.SetDataList(_idxSupports, suppoGoo);
+         da.SetDataList(_idxLoads, loadsGoo);
+      }
+
+      public override GH_Exposure Exposure => GH_Exposure.primary;
+      protected override Bitmap Icon => Resources.Resources.Model_24;
+      public override Guid ComponentGuid => new Guid("25f7d879-a2a4-467f-813f-5a80724dfdd5");
+   }
+}

@@ -1,0 +1,8 @@
+namespace MxFGrasshopper
+{
+    public enum ModelApiType
+    {
+        Local,
+        Cloud
+    }
+}

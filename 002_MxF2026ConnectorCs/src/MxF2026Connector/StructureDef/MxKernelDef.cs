@@ -1,0 +1,42 @@
+using System;
+
+namespace Brinofen
+{
+    public static class CodecheckDef
+	{
+		public enum ECodecheckType { MaxOfAll, Steel, Timber };
+	}
+
+    public enum ECCResult { ECCR_NONE, ECCR_CHECKNOTOK, ECCR_CHECKOKBYTOLERANCE, ECCR_CHECKOK };
+	
+	public enum ECheckedValue { EC_NONE, EC_OK, EC_NOTOK };
+	
+	public enum ELanguageID
+	{
+		ELNG_UNKNOWN = 0,
+		ELNG_CZECH = 1029,
+		ELNG_GERMAN_STANDARD = 1031,
+		ELNG_ENGLISH = 1033,
+		ELNG_SPANISH = 1034,
+		ELNG_FINNISH = 1035,
+		ELNG_FRENCH = 1036,
+		ELNG_HEBREW = 1037,
+		ELNG_HUNGARIAN = 1038,
+		ELNG_ITALIAN = 1040,
+		ELNG_DUTCH = 1043,
+		ELNG_CROATIAN = 1050,
+		ELNG_LITHUANIAN = 1063,
+		ELNG_SERBIAN_LATIN = 2074
+	};
+
+    [Flags]
+    public enum EMembersCheck
+    {
+        EMC_UNKNOWN = 0x00,
+        EMC_OK = 0x01,
+        EMC_NOT_ENOUGH = 0x02,
+        EMC_IN_LINE = 0x04,
+        EMC_NOT_COPLANAR = 0x08,
+        EMC_SOME_NOTCOMPLANAR = 0x10
+    }
+}

@@ -1,0 +1,6 @@
+namespace Brinofen
+{
+    public class HandshakeJson : MxFJsonRoot<object>
+    {
+    }
+}
