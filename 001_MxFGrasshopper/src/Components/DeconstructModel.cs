@@ -54,14 +54,14 @@ namespace MxFGrasshopper
             return StructureUtils.SpringValFromInternal(sVal);
          }
 
-         var membersGoo = new Dictionary<int, MemberGoo>();
+         var membersGoo = new Dictionary<long, MemberGoo>();
          var suppoGoo = new List<SupportGoo>();
 
          foreach (var mbr in structure.ListMembers)
          {
             nodesGoo.TryGetValue(mbr.nb, out var nb);
             nodesGoo.TryGetValue(mbr.ne, out var ng);
-            var mData = new MemberData(nb, ng, mbr.s, mbr.descr, new List<object>() { mbr.r }, mbr.id);
+            var mData = new MemberData(nb, ng, mbr.s, mbr.descr, new List<object>() { mbr.r }, (int)mbr.id);
             membersGoo.Add(mbr.id, new MemberGoo(mData));
          }
 
@@ -80,7 +80,7 @@ namespace MxFGrasshopper
             var sup = new SupportData(SuppVal(suppo.XTranslation), SuppVal(suppo.YTranslation), SuppVal(suppo.ZTranslation),
                SuppVal(suppo.XRotation), SuppVal(suppo.YRotation), SuppVal(suppo.ZRotation),
                suppo.dAngleXr, suppo.dAngleYr, suppo.dAngleZr, 
-               basis, suppo.sPos, suppo.sDescr, suppo.nID);
+               basis, suppo.sPos, suppo.sDescr, (int)suppo.nID);
             
             suppoGoo.Add(new SupportGoo(sup));
          }

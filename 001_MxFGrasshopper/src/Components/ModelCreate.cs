@@ -8,6 +8,7 @@ using Grasshopper.Kernel.Special;
 using Brinofen;
 using Brinofen.StructureDef;
 using CodesDef = Brinofen.StructureDef.CodesDef;
+using Project = Brinofen.StructureDef.Project;
 using Brinofen.Xml;
 using MxFGrasshopper.Components;
 using MxFGrasshopper.Resources;
@@ -117,7 +118,7 @@ namespace MxFGrasshopper
          }
          else
          {
-            header.Codes = CodesDef.Defaults[CodesDef.GeneralCode.NEN_EN];
+            header.Codes = CodesDef.Defaults[CodesDef.GeneralCode.NenEn];
          }
 
          header.ProjectName = projName;

@@ -3,7 +3,6 @@ using System.Drawing;
 using Grasshopper;
 using Grasshopper.Kernel;
 using Brinofen;
-using MxBeAUtil;
 using Rhino.Geometry;
 
 namespace MxFGrasshopper.Main

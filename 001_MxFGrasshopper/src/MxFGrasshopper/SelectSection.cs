@@ -14,7 +14,7 @@ namespace MxFGrasshopper;
 public class SelectSection : GH_Component
 {
     private int _idxId;
-    public Mx.SectionDlgDef.Data DlgData = GetDefaultDlgData();
+    public Brinofen.SectionDlgDef.Data DlgData = GetDefaultDlgData();
 
     public SelectSection() : base("Section: Select", "S", "Select a MatrixFrame section. Saved data: section, material, top material, angle, tension, compression.", Defines.MxFrameName, "Create structure") { }
 
@@ -49,9 +49,9 @@ public class SelectSection : GH_Component
             DlgData.section,
             DlgData.material,
             DlgData.material_top,
-            Mx.Utils.ToStringIc(DlgData.angle),
-            Mx.Utils.ToStringIc(DlgData.tension),
-            Mx.Utils.ToStringIc(DlgData.compression)
+            Brinofen.Utils.ToStringIc(DlgData.angle),
+            Brinofen.Utils.ToStringIc(DlgData.tension),
+            Brinofen.Utils.ToStringIc(DlgData.compression)
         };
         string serialized = string.Join("|", items);
         writer.SetString("props", serialized);
@@ -62,12 +62,12 @@ public class SelectSection : GH_Component
         if(!reader.TryGetString("props", ref serialized) || string.IsNullOrEmpty(serialized)) return true;
         string[] items = serialized.Split('|');
         if(items.Length == 6) {
-            DlgData = new Mx.SectionDlgDef.Data {
+            DlgData = new Brinofen.SectionDlgDef.Data {
                 section = items[0],
                 material = items[1],
                 material_top = items[2]
             };
-            if(Mx.Utils.TryParseIc(items[3], out double angle)) DlgData.angle = angle;
+            if(Brinofen.Utils.TryParseIc(items[3], out double angle)) DlgData.angle = angle;
             if(bool.TryParse(items[4], out bool tension)) DlgData.tension = tension;
             if(bool.TryParse(items[5], out bool compression)) DlgData.compression = compression;
         }
@@ -75,8 +75,8 @@ public class SelectSection : GH_Component
         return base.Read(reader);
     }
 
-    private static Mx.SectionDlgDef.Data GetDefaultDlgData() {
-        return new Mx.SectionDlgDef.Data {
+    private static Brinofen.SectionDlgDef.Data GetDefaultDlgData() {
+        return new Brinofen.SectionDlgDef.Data {
             section = "HE240A",
             material = "S235",
             material_top = "",

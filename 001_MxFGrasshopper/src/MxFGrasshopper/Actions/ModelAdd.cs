@@ -2,8 +2,6 @@ using Grasshopper.Kernel;
 using Grasshopper.Kernel.Data;
 using Grasshopper.Kernel.Types;
 using Brinofen;
-using Brinofen.StructureDef.Cases;
-using Brinofen.StructureDef.Items;
 using MxFGrasshopper.Resources;
 using System;
 using System.Collections.Generic;
@@ -100,7 +98,7 @@ namespace MxFGrasshopper
                         break;
 
                     case GH_Point p:
-                        ids.Add(Structure.AddNode(lcs, p.Value.X, p.Value.Y, p.Value.Z));
+                        ids.Add(Structure.AddNode(lcs, p.Value.X, p.Value.Y, p.Value.Z, 0));
                         break;
 
                     default:

@@ -4,7 +4,7 @@ using System.Linq;
 using Grasshopper.Kernel;
 using Brinofen.Xml;
 
-namespace MxFGrasshopper
+namespace MxFGrasshopper.Actions
 {
    public static class Structure
    {

@@ -19,9 +19,9 @@ namespace MxFGrasshopper.UI
          if (!Brinofen.Frame.IsCreated())
             return GH_ObjectResponse.Ignore;
 
-         if (dck.CurrentCcType == Brinofen.CodecheckDef.ECodecheckType.SteelEc3)
+         if (dck.CurrentCcType == Brinofen.CodecheckDef.ECodecheckType.Steel)
             Brinofen.Frame.ShowSteel();
-         else if (dck.CurrentCcType == Brinofen.CodecheckDef.ECodecheckType.TimberEc5)
+         else if (dck.CurrentCcType == Brinofen.CodecheckDef.ECodecheckType.Timber)
             Brinofen.Frame.ShowTimber();
 
          ModelCreate.CodeCheckChanged = true;

@@ -20,9 +20,9 @@ namespace MxFGrasshopper
             foreach (var lc in lcFilter)
             {
                 //add LCx/B.G.x to _filterLoadCases
-                if (lc.Label(out var legacyLabel) && legacyPrefixes.Contains(legacyLabel))
+                if (Label(lc, out var legacyLabel) && legacyPrefixes.Contains(legacyLabel))
                 {
-                    if (lc.Number(out int lcNumber))
+                    if (Number(lc, out int lcNumber))
                     {
                         _filterLoadCases.Add(lcNumber);
                     }
@@ -65,7 +65,7 @@ namespace MxFGrasshopper
                     return true;
                 }
 
-                lc.name.Number(out int lcNum);
+                Number(lc.name, out int lcNum);
                 return _filterLoadCases.Contains(lcNum);
             }
 
@@ -75,20 +75,20 @@ namespace MxFGrasshopper
             }
 
             return _filterLoadCombs.Contains(lc.name) || //filter by x
-                   (lc.name.Label(out var label) && _filterLoadCombs.Contains(label)); //filter by the label of x
+                   (Label(lc.name, out var label) && _filterLoadCombs.Contains(label)); //filter by the label of x
         }
     }
 
     internal static class GhResultsUtils
     {
-        public static string GetLcName(Lc lc)
+        public static string GetLcName(this Lc lc)
         {
             if (lc.group != 0)
             {
                 return lc.name;
             }
 
-            lc.name.Number(out int number);
+            Number(lc.name, out int number);
             return number.ToString();
         }
     }

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Brinofen.Xml.LoadCase;
-using Brinofen.Xml.LoadComb;
-using Brinofen.Xml.LoadGen;
+using static Brinofen.Xml.LoadCase;
+using static Brinofen.Xml.LoadComb;
+using static Brinofen.Xml.LoadGen;
 
 namespace Brinofen.StructureDef
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Brinofen.Xml.LoadComb;
+using static Brinofen.Xml.LoadComb;
 
 namespace Brinofen.StructureDef
 {

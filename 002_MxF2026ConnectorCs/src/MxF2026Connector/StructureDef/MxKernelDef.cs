@@ -29,6 +29,22 @@ namespace Brinofen
 		ELNG_SERBIAN_LATIN = 2074
 	};
 
+    //  project style flags: the results a project type gives (bit 5 is the 3D coordinate system)
+    [Flags]
+    public enum ProjStyle : ulong
+    {
+        Nd_X = 1UL << 0,
+        Nd_Y = 1UL << 1,
+        Nd_Z = 1UL << 2,
+        Nd_Rx = 1UL << 3,
+        Nd_Ry = 1UL << 4,
+        Nd_Rz = 1UL << 6,
+        Nd_NxTc = 1UL << 7,
+        Nd_QyMz = 1UL << 8,
+        Nd_QzMy = 1UL << 9,
+        Nd_Mx = 1UL << 10
+    }
+
     [Flags]
     public enum EMembersCheck
     {

@@ -39,6 +39,42 @@ namespace Brinofen
         public const int IDI_CODECHECK_STEEL = 2244;
     }
 
+    public static class Language
+    {
+        public static string GetString(string id)
+        {
+            switch (id)
+            {
+                case "IDL_NA":
+                    return "N/A";
+                case "IDL_WARNING_PM_ENTERPROJECTNAME":
+                    return "Please enter a project name.";
+                case "IDL_WARNING_PM_PROJECTALREADYEXISTS":
+                    return "A project named \"{0}\" already exists.";
+                case "IDL_PT_1DBEAM":
+                    return "1D-Beam";
+                case "IDL_PT_2DFRAME":
+                    return "2D-Frame";
+                case "IDL_PT_2DTRUSS":
+                    return "2D-Truss";
+                case "IDL_PT_GRILLAGE":
+                    return "2D-Grillage";
+                case "IDL_PT_3DFRAME":
+                    return "3D-Frame";
+                case "IDL_PT_3DTRUSS":
+                    return "3D-Truss";
+                case "IDL_PT_2DPLATE":
+                    return "2D-Plate";
+                case "IDL_PT_2DWALL":
+                    return "2D-Wall";
+                case "IDL_PT_3DFULL":
+                    return "3D-Full";
+                default:
+                    return id;
+            }
+        }
+    }
+
     public sealed class LanguageUtils {
         public static string Lng(string lng)
         {

@@ -192,7 +192,7 @@ namespace Brinofen
         {
             results = new SuppReactions(); lcases = new HashSet<string>();
             bool b3D = (nPrjStyle & (1UL << 5)) > 0; // kDefaultCoordSystem3d
-            results.EType = b3D ? SuppReactions.EObjType.Node : SuppReactions.EObjType.MemberBegin;
+            results.EType = b3D ? SuppReactions.EObjType.Node : SuppReactions.EObjType.Member;
             while (xml.Read() && xml.IsStartElement())
             {
                 if (Utils.Parse.Number(xml["Support"], out long nSupp))

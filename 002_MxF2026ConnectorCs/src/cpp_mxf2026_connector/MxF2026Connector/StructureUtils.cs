@@ -53,9 +53,9 @@ namespace Brinofen
             return (0, EObjType.Undef);
         }
 
-        public static List<(int, string)> ParsePlacementString(string sPlacement)
+        public static List<(int id, string val)> ParsePlacementString(string sPlacement)
         {
-            List<(int, string)> objects = new List<(int, string)>();
+            List<(int id, string val)> objects = new List<(int id, string val)>();
             void AddObject(string sLabel, string sDist)
             {
                 if (!Utils.Parse.Number(sLabel, out int nLabel, 0))

@@ -5,7 +5,7 @@ using GH_IO.Serialization;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Special;
 using Brinofen;
-using Mx.CodecheckDef;
+using static Brinofen.CodecheckDef;
 using Brinofen.StructureDef;
 using MxFGrasshopper.Components;
 using MxFGrasshopper.Resources;

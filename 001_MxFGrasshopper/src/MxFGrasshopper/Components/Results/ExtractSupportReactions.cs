@@ -5,7 +5,7 @@ using Grasshopper.Kernel;
 using Grasshopper.Kernel.Data;
 using Grasshopper.Kernel.Special;
 using Grasshopper.Kernel.Types;
-using Mx.MxFResultsJson;
+using static Brinofen.MxFResultsJson;
 
 namespace MxFGrasshopper;
 

@@ -5,4 +5,9 @@ namespace MxFGrasshopper
         Local,
         Cloud
     }
+
+    public enum MxFModuleEnum
+    {
+        GrasshopperPlugIn = 46
+    }
 }

@@ -16,7 +16,8 @@ public class Load : ICloneable
         LOAD_QG    = 5,
         LOAD_QT    = 6,
         LOAD_U     = 7,
-        LOAD_P     = 8
+        LOAD_P     = 8,
+        LOAD_SPRING = 9
     }
 
     public enum ELoadsDirection : long

@@ -46,6 +46,11 @@ public class LoadComb
         Enabled  = 2
     }
 
+    public enum EUsage
+    {
+        GeneralUse = EStyle.Enabled
+    }
+
     // attributes
     [System.Xml.Serialization.XmlAttribute]
     public string descr { get; set; }

@@ -125,15 +125,15 @@ public class Member
         rle = rlinkEnd;
 
         // Format string for section positioning.
-        var lPlacement = StructureDef.StructureUtils.ParsePlacementString(section);
+        var lPlacement = StructureUtils.ParsePlacementString(section);
         s = FormatPlacementString(lPlacement);
 
         // Format string for releases.
-        var lRelPlacement = StructureDef.StructureUtils.ParsePlacementString(releases);
+        var lRelPlacement = StructureUtils.ParsePlacementString(releases);
         r = FormatPlacementString(lRelPlacement);
 
         // Format string for elastic foundation.
-        var lElasFoundPlacement = StructureDef.StructureUtils.ParsePlacementString(elasticF);
+        var lElasFoundPlacement = StructureUtils.ParsePlacementString(elasticF);
         ef = FormatPlacementString(lElasFoundPlacement);
     }
 

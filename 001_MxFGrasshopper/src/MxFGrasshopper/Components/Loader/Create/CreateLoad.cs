@@ -20,14 +20,14 @@ public class CreateLoad : GH_Component
     {
       var input = Params.Input[_idxType];
       var list = ComponentUtils.CreateItemList(document, input, GH_ValueListMode.DropDown, -90, 0);
-      foreach(var sLoadType in StructureDef.Loads.Type.Keys)
+      foreach(var sLoadType in Brinofen.StructureDef.Loads.Type.Keys)
         list.ListItems.Add(new GH_ValueListItem(sLoadType, "\"" + sLoadType + "\""));
       addedObjs.Add(list);
     }
     {
       var input = Params.Input[_idxDirection];
       var list = ComponentUtils.CreateItemList(document, input, GH_ValueListMode.DropDown, -90, 0);
-      foreach(var sDir in StructureDef.Loads.Direction.Keys)
+      foreach(var sDir in Brinofen.StructureDef.Loads.Direction.Keys)
         list.ListItems.Add(new GH_ValueListItem(sDir, "\"" + sDir + "\""));
       addedObjs.Add(list);
     }

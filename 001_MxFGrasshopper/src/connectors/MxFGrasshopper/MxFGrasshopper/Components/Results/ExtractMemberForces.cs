@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Grasshopper.Kernel;
-using Mx.MxFResultsJson;
+using static Brinofen.MxFResultsJson;
 
 namespace MxFGrasshopper;
 

@@ -10,7 +10,6 @@ using Brinofen;
 using static Brinofen.Frame;
 using Brinofen.Xml;
 using MxFGrasshopper.UI;
-using MxBeAUtil;
 using Rhino;
 
 namespace MxFGrasshopper.Components.Actions

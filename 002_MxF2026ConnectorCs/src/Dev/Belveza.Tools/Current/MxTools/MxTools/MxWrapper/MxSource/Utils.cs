@@ -76,7 +76,7 @@ namespace Brinofen
 			return angle * (180.0 / Math.PI);
 		}
 
-		public static bool TryParseIc(string text, out double value)
+		public static bool TryParseIc(this string text, out double value)
 		{
 			return double.TryParse(text, NumberStyles.Any, CultureInfo.InvariantCulture, out value);
 		}
@@ -108,7 +108,7 @@ namespace Brinofen
 		/// <summary>
 		/// Convert input string to string with invariant culture (independent of system locale settings).
 		/// </summary>
-		public static string ToStringIc(object value)
+		public static string ToStringIc(this object value)
 		{
 			return Convert.ToString(value, CultureInfo.InvariantCulture);
 		}
