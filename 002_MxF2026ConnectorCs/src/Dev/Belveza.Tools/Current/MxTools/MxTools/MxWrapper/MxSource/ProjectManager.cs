@@ -347,7 +347,7 @@ namespace Brinofen
 				//	for tools projects
 				else if(EProjectType.EPT_MXTOOLS == projectType)
 				{
-					project = AddProject(System.Convert.ToInt32(strData), nType);
+					project = AddProject(System.Convert.ToInt32(p.InnerText), nType);
 				}
 				if (project != null)
 				{
