@@ -172,7 +172,7 @@ namespace MxF.Tests
             var model = NewModel(doc);
             var define = Place(doc, new DefineCodeCheck());
             Set(define, "Model", model);
-            doc.Objects.OfType<Grasshopper.Kernel.Special.GH_ValueList>().Single().SelectItem(1);
+            doc.Objects.OfType<Grasshopper.Kernel.Special.GH_ValueList>().Last().SelectItem(1);
             var cloud = Place(doc, new DefineCodeCheck());
             Set(cloud, "Model", new ModelGoo(define, ModelApiType.Cloud));
             Solve(doc);
