@@ -42,5 +42,6 @@ namespace Rhino.Geometry
         public Line(Point3d from, Point3d to) { From = from; To = to; }
         public Point3d From { get; set; }
         public Point3d To { get; set; }
+        public override string ToString() => $"{From} -> {To}";
     }
 }
