@@ -163,6 +163,25 @@ namespace MxF.Tests
         }
 
         [Fact]
+        public void ButtonRendersAndFollowsTheMouse()
+        {
+            var doc = new GH_Document();
+            var a = Place(doc, new SelectSection()).Attributes;
+            var canvas = new GH_Canvas();
+            using (var g = Graphics.FromImage(new Bitmap(200, 200)))
+                a.RenderToCanvas(canvas, g, GH_CanvasChannel.Objects);
+            var over = new PointF(a.Bounds.Left + 10, a.Bounds.Bottom - 10);
+            var away = new PointF(a.Bounds.Left + 10, a.Bounds.Top + 5);
+
+            Assert.Equal(GH_ObjectResponse.Handled, a.RespondToMouseMove(canvas, new GH_CanvasMouseEvent(MouseButtons.None, over)));
+            Assert.Equal(GH_ObjectResponse.Release, a.RespondToMouseMove(canvas, new GH_CanvasMouseEvent(MouseButtons.None, away)));
+            Assert.Equal(2, canvas.InvalidateCount);
+            Assert.Equal(GH_ObjectResponse.Ignore, a.RespondToMouseUp(canvas, new GH_CanvasMouseEvent(MouseButtons.Left, over)));
+            canvas.Viewport.Zoom = 0.3f;   // zoomed out too far, a click on the button is not taken
+            Assert.Equal(GH_ObjectResponse.Ignore, a.RespondToMouseDown(canvas, new GH_CanvasMouseEvent(MouseButtons.Left, over)));
+        }
+
+        [Fact]
         public void SupportsReleasesAndLoadsKeepTheirInputs()
         {
             var doc = new GH_Document();
