@@ -176,7 +176,7 @@ namespace Brinofen
             var nodeRotation = new Dictionary<long, double>();
             foreach (var span in spans)
             {
-                double l = span.L, ei = span.EI, w = 0, rb = 0, re = 0;
+                double l = span.L, ei = span.EI, w = 0;
                 var points = new List<(double p, double a)>();
                 foreach (var load in s.ListLoads.Where(x => x.Placement.nBase == span.Member.id && factors.ContainsKey(x.lc) && IsZ(x.d)))
                 {
@@ -187,8 +187,8 @@ namespace Brinofen
                     else if (load.t == (long)Load.ELoadType.LOAD_F)
                         points.Add((vb, a));
                 }
-                rb = w * l / 2 + points.Sum(p => p.p * (l - p.a) / l);
-                re = w * l / 2 + points.Sum(p => p.p * p.a / l);
+                double rb = w * l / 2 + points.Sum(p => p.p * (l - p.a) / l);
+                double re = w * l / 2 + points.Sum(p => p.p * p.a / l);
                 double thetaB = w * Math.Pow(l, 3) / (24 * ei) + points.Sum(p => p.p * p.a * (l - p.a) * (2 * l - p.a) / (6 * l * ei));
                 double thetaE = w * Math.Pow(l, 3) / (24 * ei) + points.Sum(p => p.p * p.a * (l - p.a) * (l + p.a) / (6 * l * ei));
 
@@ -199,9 +199,9 @@ namespace Brinofen
                 double mMax = 0, xM = 0, dMax = 0, xD = 0;
                 for (int k = 0; k <= 1000; k++)
                 {
-                    double x = l * k / 1000;
-                    if (Math.Abs(Moment(x)) > Math.Abs(mMax)) { mMax = Moment(x); xM = x; }
-                    if (Math.Abs(Defl(x)) > Math.Abs(dMax)) { dMax = Defl(x); xD = x; }
+                    double x = l * k / 1000, m = Moment(x), d = Defl(x);
+                    if (Math.Abs(m) > Math.Abs(mMax)) { mMax = m; xM = x; }
+                    if (Math.Abs(d) > Math.Abs(dMax)) { dMax = d; xD = x; }
                 }
 
                 var beg = new BeginEndData { Vz = rb, Yr = thetaB };
