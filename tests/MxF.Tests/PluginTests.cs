@@ -303,7 +303,7 @@ namespace MxF.Tests
         {
             var n1 = Node(0, 0, 0);
             var n2 = Node(6, 0, 0);
-            var member = Member(n1, n2, "HE240A");
+            var member = new MemberGoo(new MemberData(n1, n2, "HE240A", "", new() { new ReleaseGoo(new ReleaseData()), new ReleaseGoo(new ReleaseData { My = "0", Pos = "L" }) }, 0));
             var lcase = new LoadCaseGoo(new LoadCaseData { LcDescription = "dead", LcType = "Permanent actions", FavUnfav = "" });
             var load = new LoadGoo(new LoadData { ValueBegin = 2, ValueEnd = 3, BaseObj = member, LCase = lcase });
             var support = new SupportGoo(new SupportData { Object = "M1", Distance = "H", Description = "mid" });
@@ -311,7 +311,7 @@ namespace MxF.Tests
             var model = Place(doc, new DeconstructModel());
             Wire(add, "Model", model, "Model");
             var dNode = Place(doc, new DeconstructNode()); Set(dNode, "Node", n2);
-            var dMember = Place(doc, new MxFMemberDeconstruct()); Set(dMember, "Member", member);
+            var dMember = Place(doc, new MxFMemberDeconstruct()); Wire(model, "Members", dMember, "Member");
             var dSection = Place(doc, new DeconstructSection()); Set(dSection, "Section", new SectionGoo(new SectionData { Name = "HE240A", Material = "S235" }));
             var dSupport = Place(doc, new DeconstructSupport()); Set(dSupport, "Support", support);
             var dLoad = Place(doc, new DeconstructLoad()); Set(dLoad, "Load", load);
@@ -323,6 +323,8 @@ namespace MxF.Tests
             Assert.Equal(("mid", "0", 1), (sup.Description, sup.Distance, ((MemberGoo)sup.Object).Value.Id));
             var ld = ((LoadGoo)Out(model, "Loads").Single()).Value;
             Assert.Equal(("q", 2.0, 3.0, "Z", "0", "L"), (ld.Type, ld.ValueBegin, ld.ValueEnd, ld.Direction, ld.DistBegin, ld.DistEnd));
+            Assert.Equal(1L, ((Brinofen.Xml.Member)ld.BaseObj).id);
+            Assert.Equal("1(0),2(L)", Out(dMember, "Releases").Single().ToString());
             Assert.Equal(new[] { 6.0 }, Values<double>(dNode, "X"));
             Assert.Equal(6.0, One<GH_Line>(dMember, "Line").Value.To.X);
             Assert.Equal("S235", Out(dSection, "Material").Single().ToString());

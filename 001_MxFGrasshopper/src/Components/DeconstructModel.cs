@@ -61,7 +61,7 @@ namespace MxFGrasshopper
          {
             nodesGoo.TryGetValue(mbr.nb, out var nb);
             nodesGoo.TryGetValue(mbr.ne, out var ng);
-            var mData = new MemberData(nb, ng, mbr.s, mbr.descr, new List<object>() { mbr.r }, (int)mbr.id);
+            var mData = new MemberData(nb, ng, mbr.s, mbr.descr, StructureUtils.ParsePlacementString(mbr.r).Select(r => (object)$"{r.id}({r.val})").ToList(), (int)mbr.id);
             membersGoo.Add(mbr.id, new MemberGoo(mData));
          }
 

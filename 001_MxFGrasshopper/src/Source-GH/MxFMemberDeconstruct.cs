@@ -55,7 +55,7 @@ namespace MxFGrasshopper
             da.SetData(_idxNodeEnd, gooData.Value.NodeEnd);
             da.SetData(_idxSection, gooData.Value.Sections);
             da.SetData(_idxDescription, gooData.Value.Description);
-            da.SetData(_idxReleases, gooData.Value.Releases);
+            da.SetData(_idxReleases, string.Join(",", gooData.Value.Releases));
             da.SetData(_idxId, gooData.Value.Id);
             da.SetData(_idxAsLine, line);
         }

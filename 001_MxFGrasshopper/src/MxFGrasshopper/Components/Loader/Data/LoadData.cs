@@ -41,7 +41,7 @@ public class LoadData
     var distBegin = mxLoad.Placement.GetPosBeginStr(3);
     var distEnd = mxLoad.Placement.GetPosEndStr(3);
     var direction = Brinofen.StructureDef.Loads.DirectionR.TryGetValue((Load.ELoadsDirection)mxLoad.d, out var directionName) ? directionName : "";
-    var baseObj = structure.ListLoads.Find(x => x.id == mxLoad.Placement.nBase);
+    var baseObj = (mxLoad.Placement.nStyle & (int)Placement.EStyle.ES_NODE) != 0 ? (object)structure.ListNodes.Find(x => x.id == mxLoad.Placement.nBase) : structure.ListMembers.Find(x => x.id == mxLoad.Placement.nBase);
     var lCase = structure.ListLCases.Find(x => x.id == mxLoad.lc);
 
     return new LoadData(loadType,
