@@ -41,38 +41,7 @@ namespace Brinofen
 
     public static class Language
     {
-        public static string GetString(string id)
-        {
-            switch (id)
-            {
-                case "IDL_NA":
-                    return "N/A";
-                case "IDL_WARNING_PM_ENTERPROJECTNAME":
-                    return "Please enter a project name.";
-                case "IDL_WARNING_PM_PROJECTALREADYEXISTS":
-                    return "A project named \"{0}\" already exists.";
-                case "IDL_PT_1DBEAM":
-                    return "1D-Beam";
-                case "IDL_PT_2DFRAME":
-                    return "2D-Frame";
-                case "IDL_PT_2DTRUSS":
-                    return "2D-Truss";
-                case "IDL_PT_GRILLAGE":
-                    return "2D-Grillage";
-                case "IDL_PT_3DFRAME":
-                    return "3D-Frame";
-                case "IDL_PT_3DTRUSS":
-                    return "3D-Truss";
-                case "IDL_PT_2DPLATE":
-                    return "2D-Plate";
-                case "IDL_PT_2DWALL":
-                    return "2D-Wall";
-                case "IDL_PT_3DFULL":
-                    return "3D-Full";
-                default:
-                    return id;
-            }
-        }
+        public static string GetString(string id) => LanguageUtils.Lng(id);
     }
 
     public sealed class LanguageUtils {
@@ -128,6 +97,31 @@ namespace Brinofen
                     return "🚫 This component requires MatrixFrame to be installed. ";
                 case "IDL_GRASSHOPPER_BUTTON_TO_CALC":
                     return "When AutoCalculate is enabled, the model is recalculated after each change. Otherwise, recalculation requires pressing the Run button.";
+
+                case "IDL_NA":
+                    return "N/A";
+                case "IDL_WARNING_PM_ENTERPROJECTNAME":
+                    return "Please enter a project name.";
+                case "IDL_WARNING_PM_PROJECTALREADYEXISTS":
+                    return "A project named \"{0}\" already exists.";
+                case "IDL_PT_1DBEAM":
+                    return "1D-Beam";
+                case "IDL_PT_2DFRAME":
+                    return "2D-Frame";
+                case "IDL_PT_2DTRUSS":
+                    return "2D-Truss";
+                case "IDL_PT_GRILLAGE":
+                    return "2D-Grillage";
+                case "IDL_PT_3DFRAME":
+                    return "3D-Frame";
+                case "IDL_PT_3DTRUSS":
+                    return "3D-Truss";
+                case "IDL_PT_2DPLATE":
+                    return "2D-Plate";
+                case "IDL_PT_2DWALL":
+                    return "2D-Wall";
+                case "IDL_PT_3DFULL":
+                    return "3D-Full";
 
                 default:
                     return lng;
