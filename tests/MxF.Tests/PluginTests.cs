@@ -312,6 +312,7 @@ namespace MxF.Tests
             Wire(add, "Model", model, "Model");
             var dNode = Place(doc, new DeconstructNode()); Set(dNode, "Node", n2);
             var dMember = Place(doc, new MxFMemberDeconstruct()); Wire(model, "Members", dMember, "Member");
+            var dByIds = Place(doc, new MxFMemberDeconstruct()); Set(dByIds, "Member", new MemberGoo(new MemberData(1, 2, "HE240A", "", new() { null }, 3)));
             var dSection = Place(doc, new DeconstructSection()); Set(dSection, "Section", new SectionGoo(new SectionData { Name = "HE240A", Material = "S235" }));
             var dSupport = Place(doc, new DeconstructSupport()); Set(dSupport, "Support", support);
             var dLoad = Place(doc, new DeconstructLoad()); Set(dLoad, "Load", load);
@@ -327,6 +328,7 @@ namespace MxF.Tests
             Assert.Equal("1(0),2(L)", Out(dMember, "Releases").Single().ToString());
             Assert.Equal(new[] { 6.0 }, Values<double>(dNode, "X"));
             Assert.Equal(6.0, One<GH_Line>(dMember, "Line").Value.To.X);
+            Assert.Equal((3, 0), (Values<int>(dByIds, "ID").Single(), Out(dByIds, "Line").Count));
             Assert.Equal("S235", Out(dSection, "Material").Single().ToString());
             Assert.Equal(("M1", "mid"), (Out(dSupport, "Object").Single().ToString(), Out(dSupport, "Description").Single().ToString()));
             Assert.Equal(("q", "3"), (Out(dLoad, "Type").Single().ToString(), Out(dLoad, "Value end").Single().ToString()));

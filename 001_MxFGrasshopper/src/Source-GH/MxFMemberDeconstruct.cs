@@ -46,10 +46,7 @@ namespace MxFGrasshopper
             MemberGoo gooData = null;
             if (!da.GetData(0, ref gooData)) return;
             var nodeB = gooData.Value.NodeBegin as NodeGoo;
-            if (nodeB is null) return;
             var nodeE = gooData.Value.NodeEnd as NodeGoo;
-            if (nodeE is null) return;
-            var line = new Line(new Point3d(nodeB.Value.X, nodeB.Value.Y, nodeB.Value.Z), new Point3d(nodeE.Value.X, nodeE.Value.Y, nodeE.Value.Z));
 
             da.SetData(_idxNodeBegin, gooData.Value.NodeBegin);
             da.SetData(_idxNodeEnd, gooData.Value.NodeEnd);
@@ -57,6 +54,8 @@ namespace MxFGrasshopper
             da.SetData(_idxDescription, gooData.Value.Description);
             da.SetData(_idxReleases, string.Join(",", gooData.Value.Releases));
             da.SetData(_idxId, gooData.Value.Id);
+            if (nodeB is null || nodeE is null) return;
+            var line = new Line(new Point3d(nodeB.Value.X, nodeB.Value.Y, nodeB.Value.Z), new Point3d(nodeE.Value.X, nodeE.Value.Y, nodeE.Value.Z));
             da.SetData(_idxAsLine, line);
         }
 
