@@ -53,6 +53,7 @@ namespace MxF.Tests
             Assert.Equal(5, s.AddNode(new Node(1, 0, 0), 5));
             Assert.Equal(5, s.AddNode(new Node(1, 0, 0), 9));            // same place: merged into 5
             Assert.Equal(2, s.AddNode(new Node(2, 0, 0)));
+            Assert.Equal(5, s.AddNode(new Node(1, 0, 4), 5));            // same ID: node 5 moved
             Assert.Equal(3, s.AddMaterial(new Material("S235"), 3));
             Assert.Equal(3, s.AddMaterial(new Material("S235"), 4));
             var sec = new Section(s, "HE240A", "", true, "S355", 0, true, false) { mat = 4 };
@@ -70,6 +71,7 @@ namespace MxF.Tests
             Assert.Equal("1", m.s);
             Assert.Equal("2:0,2:L", m.r);
             Assert.Equal(1, s.AddMember(new Member(5, 2, 1)));             // same nodes: the same member
+            Assert.Equal(1, s.AddMember(new Member(9, 2, 1)));             // merged node: the same member
 
             Assert.True(s.AddLComb(new LoadComb("", 1, 2, "0:1.2")));
             Assert.False(s.AddLComb(new LoadComb("", 1, 2, "0:1.2")));
@@ -143,6 +145,10 @@ namespace MxF.Tests
             Assert.Equal(10.0, StructureUtils.ParseLoadValue("10000", calcs));
             Assert.Equal(-2.5, StructureUtils.ParseLoadValue("-g", calcs));
             Assert.Equal(0.0, StructureUtils.ParseLoadValue("h", calcs));
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("nl-NL");
+            try { Assert.Equal(0.0025, StructureUtils.ParseLoadValue("2.5", calcs)); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
             Assert.True(StructureUtils.IsNodalLoad(Load.ELoadType.LOAD_U));
             Assert.False(StructureUtils.IsMemberLoad(Load.ELoadType.LOAD_SPRING));
 
@@ -151,6 +157,8 @@ namespace MxF.Tests
             Assert.Equal((int)LoadComb.ELCombWindFilter.ELCWF_POS_FAVOURABLE, lc.fltr);
             Assert.Equal(322, new LoadCase("x", "bad", "", "C1 - Tables(standard buildings)", 0, 0, false, 0, 0, 0, "", false).lcat);
             Assert.Equal(LoadComb.ESituation.ACCIDENTAL, LoadCombinations.mLCombSit["ac.c."]);
+            Assert.Equal(LoadGen.EImposedLoadCat.IA_STAIRS, LoadCases.mImposedLoadCat["I - (A - Stairs)"]);
+            Assert.True(TimberCC.ECheck.E_FULL_CHECK.HasFlag(TimberCC.ECheck.E_BUCKLING_CHECK));
             Assert.Equal((int)LoadComb.EStyle.Enabled, (int)LoadComb.EUsage.GeneralUse);
         }
 
@@ -226,6 +234,9 @@ namespace MxF.Tests
             Assert.True(pm.Move(pm.Projects.Count - 1, 0));
             Assert.False(pm.Move(0, pm.Projects.Count));
             Assert.Equal(doc, Tools.GetDocsData().Keys.First());
+            var first = pm.Projects[0];
+            Assert.True(pm.Move(0, 1));
+            Assert.Same(first, pm.Projects[1]);
 
             a.MembersLink = "3:1,4:2";
             a.Engineer = "E";

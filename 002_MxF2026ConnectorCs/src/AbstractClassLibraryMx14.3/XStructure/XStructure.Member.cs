@@ -33,7 +33,7 @@ namespace Brinofen.Xml
                 node.id = nID <= 0L ? ListNodes.Count : nID;
             }
 
-            return node.id;
+            return foundNodeSameID?.id ?? node.id;
         }
         #endregion
 
@@ -46,14 +46,14 @@ namespace Brinofen.Xml
         /// <returns>The ID ot the member (new or the existing same one)</returns>
         public long AddMember(Member member, long nID = 0L)
         {
-            var foundMember = ListMembers.Find(x => x.nb.Equals(member.nb) && x.ne.Equals(member.ne));
-            if (null != foundMember) return foundMember.id;
-
             if (_mergedNodes.TryGetValue(member.nb, out var nMerged))
                 member.nb = nMerged;
 
             if (_mergedNodes.TryGetValue(member.ne, out nMerged))
                 member.ne = nMerged;
+
+            var foundMember = ListMembers.Find(x => x.nb.Equals(member.nb) && x.ne.Equals(member.ne));
+            if (null != foundMember) return foundMember.id;
 
             var bDone = false;
             var listSecs = StructureUtils.ParsePlacementString(member.s);

@@ -184,7 +184,7 @@ namespace Brinofen
         public static double ParseLoadValue(string sLoadVal, List<LoadCalc> lcalcs, int nPrecision = 3)
         {
 
-            if (Double.TryParse(sLoadVal, out double dValue))
+            if (Utils.TryParseIc(sLoadVal, out double dValue))
                 return Math.Round(dValue, nPrecision) / 1000.0;
 
             bool bNegate = false;

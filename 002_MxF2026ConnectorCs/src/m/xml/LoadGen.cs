@@ -71,7 +71,7 @@ namespace Brinofen.Xml
       D2                 ,   E2            ,  E1_SHOPS     ,
       E1_LIBRARIES       ,   E1_OTHERS     ,  F            ,
       G_MEDIUM           ,   G_BIG         ,  H            ,
-      I                  ,   IA_FLOORS     ,  IA_STAIRS    ,  
+      IA_FLOORS          ,   IA_STAIRS     ,  IA_BALCONIES ,  
       IB                 ,   IC1           ,  IC2          ,
       IC3                ,   IC4           ,  IC5          ,
       ID1                ,   ID2           ,  K            ,

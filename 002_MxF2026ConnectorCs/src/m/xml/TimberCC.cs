@@ -40,7 +40,7 @@ namespace Brinofen.Xml
       E_BUCKLING_CHECK                = 8,
       E_DEFLECTIONS_CHECK             = 16,
 
-      E_FULL_CHECK                    = E_CROSS_CHECK|E_LATERAL_BUCKLING_CHECK|E_DEFLECTIONS_CHECK
+      E_FULL_CHECK                    = E_CROSS_CHECK|E_LATERAL_BUCKLING_CHECK|E_BUCKLING_CHECK|E_DEFLECTIONS_CHECK
     }
   }
 }

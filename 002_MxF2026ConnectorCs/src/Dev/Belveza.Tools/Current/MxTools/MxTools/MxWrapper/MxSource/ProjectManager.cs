@@ -258,7 +258,7 @@ namespace Brinofen
 				return false;
 
 			//	move the project object
-			m_lProjects.Insert(nNewIndex, m_lProjects[nIndex]);
+			m_lProjects.Insert(nNewIndex > nIndex ? nNewIndex + 1 : nNewIndex, m_lProjects[nIndex]);
 			if(nNewIndex > nIndex)
 				m_lProjects.RemoveAt(nIndex);
 			else if(nNewIndex < nIndex)
