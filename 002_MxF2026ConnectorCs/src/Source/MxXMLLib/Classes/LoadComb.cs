@@ -48,7 +48,7 @@ public class LoadComb
 
     public enum EUsage
     {
-        GeneralUse = EStyle.Enabled
+        GeneralUse = (int)EStyle.Enabled
     }
 
     // attributes
