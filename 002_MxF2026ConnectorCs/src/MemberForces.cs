@@ -7,7 +7,7 @@ namespace Brinofen
     {
         public class LcResults
         {
-            public readonly string[] Forces = new string[22];
+            public readonly string[] Forces = new string[(int)ResultsDef.EMemberForce.Count];
             public string LCase = string.Empty;
         }
 

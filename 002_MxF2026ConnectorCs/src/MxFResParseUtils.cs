@@ -70,7 +70,7 @@ namespace Brinofen
         {
             results = new MemberForces(); lcases = new HashSet<string>();
             string sMemberPosFrm = "{0:" + ResultsUtils.NumberFormat(3) + "}";
-            double[] values = new double[22];
+            double[] values = new double[(int)ResultsDef.EMemberForce.Count];
 
             while (xml.Read() && xml.IsStartElement())
             {
@@ -89,30 +89,30 @@ namespace Brinofen
                     {
                         LCase = sLcComb
                     };
-                    Utils.TryParseIc(xml["Myb"], out values[9]);
-                    Utils.TryParseIc(xml["Mymax"], out values[10]);
-                    Utils.TryParseIc(xml["xMymax"], out values[16]);
-                    Utils.TryParseIc(xml["Mye"], out values[11]);
-                    Utils.TryParseIc(xml["xMy0A"], out values[17]);
-                    Utils.TryParseIc(xml["xMy0B"], out values[18]);
-                    Utils.TryParseIc(xml["Mzb"], out values[12]);
-                    Utils.TryParseIc(xml["Mzmax"], out values[13]);
-                    Utils.TryParseIc(xml["xMzmax"], out values[19]);
-                    Utils.TryParseIc(xml["Mze"], out values[14]);
-                    Utils.TryParseIc(xml["xMz0A"], out values[20]);
-                    Utils.TryParseIc(xml["xMz0B"], out values[21]);
-                    Utils.TryParseIc(xml["Nmax"], out values[0]);
-                    Utils.TryParseIc(xml["Vyb"], out values[1]);
-                    Utils.TryParseIc(xml["VyMax"], out values[2]);
-                    Utils.TryParseIc(xml["Vye"], out values[3]);
-                    Utils.TryParseIc(xml["Vzb"], out values[4]);
-                    Utils.TryParseIc(xml["VzMax"], out values[5]);
-                    Utils.TryParseIc(xml["Vze"], out values[6]);
-                    Utils.TryParseIc(xml["Mxb"], out values[7]);
-                    Utils.TryParseIc(xml["Mxe"], out values[8]);
-                    for (int i = 0; i < 22; ++i)
+                    Utils.TryParseIc(xml["Myb"], out values[(int)ResultsDef.EMemberForce.MyB]);
+                    Utils.TryParseIc(xml["Mymax"], out values[(int)ResultsDef.EMemberForce.MyMax]);
+                    Utils.TryParseIc(xml["xMymax"], out values[(int)ResultsDef.EMemberForce.X_MyMax]);
+                    Utils.TryParseIc(xml["Mye"], out values[(int)ResultsDef.EMemberForce.MyE]);
+                    Utils.TryParseIc(xml["xMy0A"], out values[(int)ResultsDef.EMemberForce.X_My0A]);
+                    Utils.TryParseIc(xml["xMy0B"], out values[(int)ResultsDef.EMemberForce.X_My0B]);
+                    Utils.TryParseIc(xml["Mzb"], out values[(int)ResultsDef.EMemberForce.MzB]);
+                    Utils.TryParseIc(xml["Mzmax"], out values[(int)ResultsDef.EMemberForce.MzMax]);
+                    Utils.TryParseIc(xml["xMzmax"], out values[(int)ResultsDef.EMemberForce.X_MzMax]);
+                    Utils.TryParseIc(xml["Mze"], out values[(int)ResultsDef.EMemberForce.MzE]);
+                    Utils.TryParseIc(xml["xMz0A"], out values[(int)ResultsDef.EMemberForce.X_Mz0A]);
+                    Utils.TryParseIc(xml["xMz0B"], out values[(int)ResultsDef.EMemberForce.X_Mz0B]);
+                    Utils.TryParseIc(xml["Nmax"], out values[(int)ResultsDef.EMemberForce.NxMax]);
+                    Utils.TryParseIc(xml["Vyb"], out values[(int)ResultsDef.EMemberForce.VyB]);
+                    Utils.TryParseIc(xml["VyMax"], out values[(int)ResultsDef.EMemberForce.VyMax]);
+                    Utils.TryParseIc(xml["Vye"], out values[(int)ResultsDef.EMemberForce.VyE]);
+                    Utils.TryParseIc(xml["Vzb"], out values[(int)ResultsDef.EMemberForce.VzB]);
+                    Utils.TryParseIc(xml["VzMax"], out values[(int)ResultsDef.EMemberForce.VzMax]);
+                    Utils.TryParseIc(xml["Vze"], out values[(int)ResultsDef.EMemberForce.VzE]);
+                    Utils.TryParseIc(xml["Mxb"], out values[(int)ResultsDef.EMemberForce.MxB]);
+                    Utils.TryParseIc(xml["Mxe"], out values[(int)ResultsDef.EMemberForce.MxE]);
+                    for (int i = 0; i < (int)ResultsDef.EMemberForce.Count; ++i)
                         lcRes.Forces[i] = Utils.ToStringIc(Math.Round(values[i], (int)ResultsDef.MemberForces[i].Prec));
-                    lcRes.Forces[15] = xml["TC"];
+                    lcRes.Forces[(int)ResultsDef.EMemberForce.TC] = xml["TC"];
                     field.LcRes.Add(lcRes);
                 }
             }
