@@ -5,7 +5,7 @@ using System.Linq;
 namespace Brinofen
 {
 	//	project type: a MatrixFrame project or a MatrixTools document
-	public enum EProjectType { EPT_MXFRAME = ToolsDef.AppTekla, EPT_MXTOOLS };
+	public enum EProjectType { EPT_MXFRAME, EPT_MXTOOLS };
 
 ////////////////////////////////////////////////////////////////////////
 /// <summary> project for project manager </summary>

@@ -74,7 +74,7 @@ namespace Brinofen
 				m_lProjects.ForEach(project =>
 				{
 					//	don't count mxtools
-					if((int)project.ProjectType == ToolsDef.AppTekla)
+					if(project.ProjectType == EProjectType.EPT_MXFRAME)
 						nRet += project.EstimatedHours;
 				});
 				return nRet;
@@ -90,7 +90,7 @@ namespace Brinofen
 				m_lProjects.ForEach(project =>
 				{
 					//	don't count mxtools
-					if((int)project.ProjectType == ToolsDef.AppTekla)
+					if(project.ProjectType == EProjectType.EPT_MXFRAME)
 						nRet += project.SpendHours;
 				});
 				return nRet;
@@ -106,7 +106,7 @@ namespace Brinofen
 				{
 					var p = m_lProjects[i];
 					//	don't count mxtools
-					if((int)p.ProjectType == ToolsDef.AppTekla)
+					if(p.ProjectType == EProjectType.EPT_MXFRAME)
 						if(ECheckedValue.EC_OK != p.Checked)
 							return false;
 				}
@@ -144,7 +144,7 @@ namespace Brinofen
 				m_lProjects.ForEach(project =>
 				{
 					//	don't count mxtools
-					if((int)project.ProjectType == ToolsDef.AppTekla)
+					if(project.ProjectType == EProjectType.EPT_MXFRAME)
 						if(project.MaxUC > dMaxUC)
 							dMaxUC = project.MaxUC;
 				}
@@ -164,7 +164,7 @@ namespace Brinofen
 				m_lProjects.ForEach(project =>
 				{
 					//	don't count mxtools
-					if((int)project.ProjectType == ToolsDef.AppTekla)
+					if(project.ProjectType == EProjectType.EPT_MXFRAME)
 						if((int)project.MaxUCType > (int)eRet)
 							eRet = project.MaxUCType;
 				});
@@ -282,7 +282,7 @@ namespace Brinofen
 
 		public Project Find(string strName, Project ignore = null)
 		{
-			return m_lProjects.Find(x => (int)x.ProjectType == ToolsDef.AppTekla && (x.Name == strName) && (x != ignore));
+			return m_lProjects.Find(x => x.ProjectType == EProjectType.EPT_MXFRAME && (x.Name == strName) && (x != ignore));
 		}
 
 		//	find one project by DocID and its type
