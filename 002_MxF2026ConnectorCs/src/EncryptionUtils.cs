@@ -8,14 +8,14 @@ namespace Brinofen
     public static class EncryptionUtils
     {
         // placeholder key and IV
-        private static readonly byte[] Ek = new byte[16];
+        private static readonly byte[] Key = new byte[16];
 
         private static readonly byte[] Iv = new byte[16];
 
         public static string Encrypt(string text)
         {
             using var aes = Aes.Create();
-            aes.Key = Ek;
+            aes.Key = Key;
             aes.IV = Iv;
 
             aes.Padding = PaddingMode.PKCS7;
@@ -37,7 +37,7 @@ namespace Brinofen
             var cipherBytes = Convert.FromBase64String(encryptedText);
 
             using var aes = Aes.Create();
-            aes.Key = Ek;
+            aes.Key = Key;
             aes.IV = Iv;
 
             aes.Padding = PaddingMode.PKCS7;

@@ -171,7 +171,7 @@ namespace Brinofen
             if (listLoadCases?.output?.lcase_types == null) return _loadCategories;
             foreach (var lcType in listLoadCases.output.lcase_types)
             {
-                if (lcType.lctype != 2)
+                if (lcType.lctype != (int)LoadCase.ELCaseType.LCTYPE_LIVELOAD)
                     continue;
                 foreach (var lcCategory in lcType.element_categories)
                 {

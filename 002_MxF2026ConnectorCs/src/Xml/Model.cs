@@ -56,13 +56,13 @@ public class Model
     {
         XmlSerializer xSerializer = new(Structure.GetType());
         StringWriter sw = new();
-        XmlSerializerNamespaces xmlSeriali = new();
+        XmlSerializerNamespaces xmlNamespaces = new();
         XmlWriterSettings xwriterSettings = new();
         xwriterSettings.Indent = true;
         xwriterSettings.OmitXmlDeclaration = true;
-        xmlSeriali.Add("", "");
+        xmlNamespaces.Add("", "");
         XmlWriter xwriter = XmlWriter.Create(sw, xwriterSettings);
-        xSerializer.Serialize(xwriter, Structure, xmlSeriali);
+        xSerializer.Serialize(xwriter, Structure, xmlNamespaces);
         string strXML = sw.ToString();
         strXML = strXML.Replace("<Structure>", "<structure>").Replace("</Structure>", "</structure>");
         return strXML;

@@ -172,22 +172,22 @@ namespace Brinofen.Xml
             { //On member
                 if (eStyle.HasFlag(Placement.EStyle.ES_LENGTH))
                 {
-                    dSupDist = ds(nBase);
+                    dSupDist = MemberLength(nBase);
                     return (nBase, dSupDist, ESupportPosition.End);
                 }
                 if (eStyle.HasFlag(Placement.EStyle.ES_HALF))
                 {
-                    dSupDist = 0.5 * ds(nBase);
+                    dSupDist = 0.5 * MemberLength(nBase);
                     return (nBase, dSupDist, ESupportPosition.OnDist);
                 }
                 if (eStyle.HasFlag(Placement.EStyle.ES_QUARTER))
                 {
-                    dSupDist = 0.25 * ds(nBase);
+                    dSupDist = 0.25 * MemberLength(nBase);
                     return (nBase, dSupDist, ESupportPosition.OnDist);
                 }
                 if (eStyle.HasFlag(Placement.EStyle.ES_3QUARTERS))
                 {
-                    dSupDist = 0.75 * ds(nBase);
+                    dSupDist = 0.75 * MemberLength(nBase);
                     return (nBase, dSupDist, ESupportPosition.OnDist);
                 }
 
@@ -195,7 +195,7 @@ namespace Brinofen.Xml
                 {
                     if (dSupDist.AlmostEquals(0.0))
                         return (nBase, dSupDist, ESupportPosition.Begin);
-                    if (dSupDist.AlmostEquals(ds(nBase)))
+                    if (dSupDist.AlmostEquals(MemberLength(nBase)))
                         return (nBase, dSupDist, ESupportPosition.End);
                     return (nBase, dSupDist, ESupportPosition.OnDist);
                 }
@@ -208,7 +208,7 @@ namespace Brinofen.Xml
                 return memb.nb == nBase ? (memb.id, 0.0, ESupportPosition.Begin) : (memb.id, memb.GetLength(structure), ESupportPosition.End);
             }
 
-            double ds(long id) => members.Find(m => m.id == id)?.GetLength(structure) ?? 0;
+            double MemberLength(long id) => members.Find(m => m.id == id)?.GetLength(structure) ?? 0;
         }
 
         /// <summary>
