@@ -110,59 +110,58 @@ public class ExtractNodalDisplacements : GH_Component
     protected override void SolveInstance(IGH_DataAccess da)
     {
         ResultsGoo? results = null;
-        var members = new List<int>();
-        var lCs = new List<string>();
+        var nodes = new List<int>();
+        var lCases = new List<string>();
 
         if (!da.GetData(_idxInResults, ref results))
             return;
 
-        da.GetDataList(_idxInNodes, members);
-        da.GetDataList(_idxInLCases, lCs);
+        da.GetDataList(_idxInNodes, nodes);
+        da.GetDataList(_idxInLCases, lCases);
 
-        var mbrAlls = members.ToHashSet();
-        var lCsFilter = new LoadCasesFilter(lCs);
-        var mbrsAll = members.Count <= 0;
+        var nodesSanitized = nodes.ToHashSet();
+        var lcFilter = new LoadCasesFilter(lCases);
+        var allNodes = nodes.Count <= 0;
 
-        var out1 = new List<int>();
-        var out2 = new List<string>();
-        var out3 = new List<double>();
-        var out4 = new List<double>();
-        var out5 = new List<double>();
-        var out6 = new List<double>();
-        var out7 = new List<double>();
-        var out8 = new List<double>();
+        var outNodes = new List<int>();
+        var outLoadCases = new List<string>();
+        var outX = new List<double>();
+        var outY = new List<double>();
+        var outZ = new List<double>();
+        var outRx = new List<double>();
+        var outRy = new List<double>();
+        var outRz = new List<double>();
 
-        var lCs2 = results.Value.ResultsJson.output.results.combinations;
-        foreach (var lc in lCs2)
+        var combinations = results.Value.ResultsJson.output.results.combinations;
+        foreach (var lc in combinations)
         {
-            if (!lCsFilter.PassesFilter(lc))
+            if (!lcFilter.PassesFilter(lc))
                 continue;
 
-            var lcMbrs = lc.nodes;
-            foreach (var mbr in lcMbrs)
+            foreach (var node in lc.nodes)
             {
-                if (!mbrsAll && !mbrAlls.Contains(mbr.id))
+                if (!allNodes && !nodesSanitized.Contains(node.id))
                     continue;
 
-                out1.Add(mbr.id);
-                out2.Add(GhResultsUtils.GetLcName(lc));
-                out3.Add(mbr.X * 1000);
-                out4.Add(mbr.Y * 1000);
-                out5.Add(mbr.Z * 1000);
-                out6.Add(mbr.Xr);
-                out7.Add(mbr.Yr);
-                out8.Add(mbr.Zr);
+                outNodes.Add(node.id);
+                outLoadCases.Add(GhResultsUtils.GetLcName(lc));
+                outX.Add(node.X * 1000);
+                outY.Add(node.Y * 1000);
+                outZ.Add(node.Z * 1000);
+                outRx.Add(node.Xr);
+                outRy.Add(node.Yr);
+                outRz.Add(node.Zr);
             }
         }
 
-        da.SetDataList(_idxNodes, out1);
-        da.SetDataList(_idxLoadCases, out2);
-        da.SetDataList(_idxX, out3);
-        da.SetDataList(_idxY, out4);
-        da.SetDataList(_idxZ, out5);
-        da.SetDataList(_idxRx, out6);
-        da.SetDataList(_idxRy, out7);
-        da.SetDataList(_idxRz, out8);
+        da.SetDataList(_idxNodes, outNodes);
+        da.SetDataList(_idxLoadCases, outLoadCases);
+        da.SetDataList(_idxX, outX);
+        da.SetDataList(_idxY, outY);
+        da.SetDataList(_idxZ, outZ);
+        da.SetDataList(_idxRx, outRx);
+        da.SetDataList(_idxRy, outRy);
+        da.SetDataList(_idxRz, outRz);
     }
 
     public override GH_Exposure Exposure => GH_Exposure.secondary;

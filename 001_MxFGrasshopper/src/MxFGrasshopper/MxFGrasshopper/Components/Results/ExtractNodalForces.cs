@@ -147,76 +147,75 @@ public class ExtractNodalForces : GH_Component
     {
         ResultsGoo? results = null;
         var members = new List<int>();
-        var lCs = new List<string>();
+        var lCases = new List<string>();
 
         if (!da.GetData(_idxInResults, ref results))
             return;
 
         da.GetDataList(_idxInMembers, members);
-        da.GetDataList(_idxInLCases, lCs);
+        da.GetDataList(_idxInLCases, lCases);
 
-        var mbrAlls = members.ToHashSet();
-        var lCsFilter = new LoadCasesFilter(lCs);
-        var mbrsAll = members.Count <= 0;
+        var membersSanitized = members.ToHashSet();
+        var lcFilter = new LoadCasesFilter(lCases);
+        var allMembers = members.Count <= 0;
 
-        var out1 = new List<int>();
-        var out2 = new List<string>();
-        var out3 = new List<double>();
-        var out4 = new List<double>();
-        var out5 = new List<double>();
-        var out6 = new List<double>();
-        var out7 = new List<double>();
-        var out8 = new List<double>();
-        var out9 = new List<double>();
-        var out10 = new List<double>();
-        var out11 = new List<double>();
-        var out12 = new List<double>();
-        var out13 = new List<double>();
-        var out14 = new List<double>();
+        var outMembers = new List<int>();
+        var outLoadCases = new List<string>();
+        var outNxB = new List<double>();
+        var outVyB = new List<double>();
+        var outVzB = new List<double>();
+        var outMxB = new List<double>();
+        var outMyB = new List<double>();
+        var outMzB = new List<double>();
+        var outNxE = new List<double>();
+        var outVyE = new List<double>();
+        var outVzE = new List<double>();
+        var outMxE = new List<double>();
+        var outMyE = new List<double>();
+        var outMzE = new List<double>();
 
-        var lCs2 = results.Value.ResultsJson.output.results.combinations;
-        foreach (var lc in lCs2)
+        var combinations = results.Value.ResultsJson.output.results.combinations;
+        foreach (var lc in combinations)
         {
-            if (!lCsFilter.PassesFilter(lc))
+            if (!lcFilter.PassesFilter(lc))
                 continue;
 
-            var lcMbrs = lc.members;
-            foreach (var mbr in lcMbrs)
+            foreach (var member in lc.members)
             {
-                if (!mbrsAll && !mbrAlls.Contains(mbr.id))
+                if (!allMembers && !membersSanitized.Contains(member.id))
                     continue;
 
-                out1.Add(mbr.id);
-                out2.Add(GhResultsUtils.GetLcName(lc));
-                out3.Add(mbr.beg.Nx);
-                out4.Add(mbr.beg.Vy);
-                out5.Add(mbr.beg.Vz);
-                out6.Add(mbr.beg.Mx);
-                out7.Add(mbr.beg.My);
-                out8.Add(mbr.beg.Mz);
-                out9.Add(mbr.end.Nx);
-                out10.Add(mbr.end.Vy);
-                out11.Add(mbr.end.Vz);
-                out12.Add(mbr.end.Mx);
-                out13.Add(mbr.end.My);
-                out14.Add(mbr.end.Mz);
+                outMembers.Add(member.id);
+                outLoadCases.Add(GhResultsUtils.GetLcName(lc));
+                outNxB.Add(member.beg.Nx);
+                outVyB.Add(member.beg.Vy);
+                outVzB.Add(member.beg.Vz);
+                outMxB.Add(member.beg.Mx);
+                outMyB.Add(member.beg.My);
+                outMzB.Add(member.beg.Mz);
+                outNxE.Add(member.end.Nx);
+                outVyE.Add(member.end.Vy);
+                outVzE.Add(member.end.Vz);
+                outMxE.Add(member.end.Mx);
+                outMyE.Add(member.end.My);
+                outMzE.Add(member.end.Mz);
             }
         }
 
-        da.SetDataList(_idxMembers, out1);
-        da.SetDataList(_idxLoadCases, out2);
-        da.SetDataList(_idxNxB, out3);
-        da.SetDataList(_idxVyB, out4);
-        da.SetDataList(_idxVzB, out5);
-        da.SetDataList(_idxMxB, out6);
-        da.SetDataList(_idxMyB, out7);
-        da.SetDataList(_idxMzB, out8);
-        da.SetDataList(_idxNxE, out9);
-        da.SetDataList(_idxVyE, out10);
-        da.SetDataList(_idxVzE, out11);
-        da.SetDataList(_idxMxE, out12);
-        da.SetDataList(_idxMyE, out13);
-        da.SetDataList(_idxMzE, out14);
+        da.SetDataList(_idxMembers, outMembers);
+        da.SetDataList(_idxLoadCases, outLoadCases);
+        da.SetDataList(_idxNxB, outNxB);
+        da.SetDataList(_idxVyB, outVyB);
+        da.SetDataList(_idxVzB, outVzB);
+        da.SetDataList(_idxMxB, outMxB);
+        da.SetDataList(_idxMyB, outMyB);
+        da.SetDataList(_idxMzB, outMzB);
+        da.SetDataList(_idxNxE, outNxE);
+        da.SetDataList(_idxVyE, outVyE);
+        da.SetDataList(_idxVzE, outVzE);
+        da.SetDataList(_idxMxE, outMxE);
+        da.SetDataList(_idxMyE, outMyE);
+        da.SetDataList(_idxMzE, outMzE);
     }
 
     public override GH_Exposure Exposure => GH_Exposure.secondary;

@@ -140,79 +140,77 @@ public class ExtractMemberForces : GH_Component
     {
         ResultsGoo? results = null;
         var members = new List<int>();
-        var lCs = new List<string>();
+        var lCases = new List<string>();
 
         if (!da.GetData(_idxInResults, ref results))
             return;
 
         da.GetDataList(_idxInMembers, members);
-        da.GetDataList(_idxInLCases, lCs);
+        da.GetDataList(_idxInLCases, lCases);
 
-        var mbrAlls = members.ToHashSet();
-        var lCsFilter = new LoadCasesFilter(lCs);
-        var mbrsAll = members.Count <= 0;
+        var membersSanitized = members.ToHashSet();
+        var lcFilter = new LoadCasesFilter(lCases);
+        var allMembers = members.Count <= 0;
 
-        var out1 = new List<int>();
-        var out2 = new List<int>();
-        var out3 = new List<string>();
-        var out4 = new List<double>();
-        var out5 = new List<double>();
-        var out6 = new List<double>();
-        var out7 = new List<double>();
-        var out8 = new List<double>();
-        var out9 = new List<double>();
-        var out10 = new List<double>();
-        var out11 = new List<double>();
-        var out12 = new List<double>();
-        var out13 = new List<double>();
+        var outMembers = new List<int>();
+        var outFields = new List<int>();
+        var outLoadCases = new List<string>();
+        var outMyB = new List<double>();
+        var outMyMax = new List<double>();
+        var outXMyMax = new List<double>();
+        var outMyE = new List<double>();
+        var outXMy0A = new List<double>();
+        var outXMy0B = new List<double>();
+        var outNxMax = new List<double>();
+        var outVzB = new List<double>();
+        var outVzMax = new List<double>();
+        var outVzE = new List<double>();
 
-        var lCs2 = results.Value.ResultsJson.output.results.combinations;
-        foreach (var lc in lCs2)
+        var combinations = results.Value.ResultsJson.output.results.combinations;
+        foreach (var lc in combinations)
         {
-            if (!lCsFilter.PassesFilter(lc))
+            if (!lcFilter.PassesFilter(lc))
                 continue;
 
-            var lcMbrs = lc.members;
-            foreach (var mbr in lcMbrs)
+            foreach (var member in lc.members)
             {
-                if (!mbrsAll && !mbrAlls.Contains(mbr.id))
+                if (!allMembers && !membersSanitized.Contains(member.id))
                     continue;
 
-                var val = 0;
+                var fieldId = 0;
 
-                var mbrFlds = mbr.fields;
-                foreach (var fld in mbrFlds)
+                foreach (var field in member.fields)
                 {
-                    out1.Add(mbr.id);
-                    out2.Add(++val);
-                    out3.Add(GhResultsUtils.GetLcName(lc));
-                    out4.Add(fld.My?.b ?? 0);
-                    out5.Add(fld.My?.max ?? 0);
-                    out6.Add(fld.My?.maxx ?? 0);
-                    out7.Add(fld.My?.e ?? 0);
-                    out8.Add(fld.My?.x01 ?? 0);
-                    out9.Add(fld.My?.x02 ?? 0);
-                    out10.Add(fld.NxMax);
-                    out11.Add(fld.Vz?.b ?? 0);
-                    out12.Add(fld.Vz?.max ?? 0);
-                    out13.Add(fld.Vz?.e ?? 0);
+                    outMembers.Add(member.id);
+                    outFields.Add(++fieldId);
+                    outLoadCases.Add(GhResultsUtils.GetLcName(lc));
+                    outMyB.Add(field.My?.b ?? 0);
+                    outMyMax.Add(field.My?.max ?? 0);
+                    outXMyMax.Add(field.My?.maxx ?? 0);
+                    outMyE.Add(field.My?.e ?? 0);
+                    outXMy0A.Add(field.My?.x01 ?? 0);
+                    outXMy0B.Add(field.My?.x02 ?? 0);
+                    outNxMax.Add(field.NxMax);
+                    outVzB.Add(field.Vz?.b ?? 0);
+                    outVzMax.Add(field.Vz?.max ?? 0);
+                    outVzE.Add(field.Vz?.e ?? 0);
                 }
             }
         }
 
-        da.SetDataList(_idxMembers, out1);
-        da.SetDataList(_idxFields, out2);
-        da.SetDataList(_idxLoadCases, out3);
-        da.SetDataList(_idxMyB, out4);
-        da.SetDataList(_idxMyMax, out5);
-        da.SetDataList(_idxXMyMax, out6);
-        da.SetDataList(_idxMyE, out7);
-        da.SetDataList(_idxXMy0A, out8);
-        da.SetDataList(_idxXMy0B, out9);
-        da.SetDataList(_idxNxMax, out10);
-        da.SetDataList(_idxVzB, out11);
-        da.SetDataList(_idxVzMax, out12);
-        da.SetDataList(_idxVzE, out13);
+        da.SetDataList(_idxMembers, outMembers);
+        da.SetDataList(_idxFields, outFields);
+        da.SetDataList(_idxLoadCases, outLoadCases);
+        da.SetDataList(_idxMyB, outMyB);
+        da.SetDataList(_idxMyMax, outMyMax);
+        da.SetDataList(_idxXMyMax, outXMyMax);
+        da.SetDataList(_idxMyE, outMyE);
+        da.SetDataList(_idxXMy0A, outXMy0A);
+        da.SetDataList(_idxXMy0B, outXMy0B);
+        da.SetDataList(_idxNxMax, outNxMax);
+        da.SetDataList(_idxVzB, outVzB);
+        da.SetDataList(_idxVzMax, outVzMax);
+        da.SetDataList(_idxVzE, outVzE);
     }
 
     public override GH_Exposure Exposure => GH_Exposure.secondary;
