@@ -47,7 +47,7 @@ namespace MxFGrasshopper
          var structure = model.Value.MxModel.Structure;
 
          var nodesGoo = structure.ListNodes.ToDictionary(n => n.id, n => new NodeGoo(NodeData.ExtractFrom(n)));
-         var loadsGoo = structure.ListLoads.Select(mxL => new LoadGoo(LoadData.ExtractFrom(mxL, structure))).ToList();
+         var loadsGoo = structure.ListLoads.Select(load => new LoadGoo(LoadData.ExtractFrom(load, structure))).ToList();
 
          string SuppVal(string sVal)
          {
@@ -55,40 +55,40 @@ namespace MxFGrasshopper
          }
 
          var membersGoo = new Dictionary<long, MemberGoo>();
-         var suppoGoo = new List<SupportGoo>();
+         var supportsGoo = new List<SupportGoo>();
 
-         foreach (var mbr in structure.ListMembers)
+         foreach (var member in structure.ListMembers)
          {
-            nodesGoo.TryGetValue(mbr.nb, out var nb);
-            nodesGoo.TryGetValue(mbr.ne, out var ng);
-            var mData = new MemberData(nb, ng, mbr.s, mbr.descr, StructureUtils.ParsePlacementString(mbr.r).Select(r => (object)$"{r.id}({r.val})").ToList(), (int)mbr.id);
-            membersGoo.Add(mbr.id, new MemberGoo(mData));
+            nodesGoo.TryGetValue(member.nb, out var nb);
+            nodesGoo.TryGetValue(member.ne, out var ne);
+            var memberData = new MemberData(nb, ne, member.s, member.descr, StructureUtils.ParsePlacementString(member.r).Select(r => (object)$"{r.id}({r.val})").ToList(), (int)member.id);
+            membersGoo.Add(member.id, new MemberGoo(memberData));
          }
 
-         foreach (var suppo in structure.ListSupports)
+         foreach (var support in structure.ListSupports)
          {
             object basis;
-            if (suppo.IsOnNode())
+            if (support.IsOnNode())
             {
-               basis = nodesGoo.TryGetValue(suppo.nBase, out var n) ? (object)n : null;
+               basis = nodesGoo.TryGetValue(support.nBase, out var n) ? n : null;
             }
             else
             {
-               basis = membersGoo.TryGetValue(suppo.nBase, out var m) ? (object)m : null;
+               basis = membersGoo.TryGetValue(support.nBase, out var m) ? m : null;
             }
 
-            var sup = new SupportData(SuppVal(suppo.XTranslation), SuppVal(suppo.YTranslation), SuppVal(suppo.ZTranslation),
-               SuppVal(suppo.XRotation), SuppVal(suppo.YRotation), SuppVal(suppo.ZRotation),
-               suppo.dAngleXr, suppo.dAngleYr, suppo.dAngleZr, 
-               basis, suppo.sPos, suppo.sDescr, (int)suppo.nID);
+            var supportData = new SupportData(SuppVal(support.XTranslation), SuppVal(support.YTranslation), SuppVal(support.ZTranslation),
+               SuppVal(support.XRotation), SuppVal(support.YRotation), SuppVal(support.ZRotation),
+               support.dAngleXr, support.dAngleYr, support.dAngleZr, 
+               basis, support.sPos, support.sDescr, (int)support.nID);
             
-            suppoGoo.Add(new SupportGoo(sup));
+            supportsGoo.Add(new SupportGoo(supportData));
          }
 
          da.SetData(_idxModel, model);
          da.SetDataList(_idxNodes, nodesGoo.Values.ToList());
          da.SetDataList(_idxMembers, membersGoo.Values.ToList());
-         da.SetDataList(_idxSupports, suppoGoo);
+         da.SetDataList(_idxSupports, supportsGoo);
          da.SetDataList(_idxLoads, loadsGoo);
       }
 

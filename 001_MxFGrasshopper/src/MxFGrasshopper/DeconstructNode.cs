@@ -30,7 +30,7 @@ public class DeconstructNode : GH_Component {
     }
     protected override void SolveInstance(IGH_DataAccess da) {
         NodeGoo nodeGoo = null;
-        if (!da.GetData(_idxX, ref nodeGoo)) return;
+        if (!da.GetData(0, ref nodeGoo)) return;
 
         Point3d point = new Point3d(nodeGoo.Value.X, nodeGoo.Value.Y, nodeGoo.Value.Z);
 

@@ -54,7 +54,7 @@ namespace MxFGrasshopper
          SupportGoo? supportGoo = null;
 
          // Grab the input objects
-         if (!da.GetData(_idxX, ref supportGoo))
+         if (!da.GetData(0, ref supportGoo))
             return;
 
          var data = supportGoo.Value;

@@ -48,8 +48,7 @@ namespace MxFGrasshopper
                 return;
             }
 
-            var objs = new GH_Structure<IGH_Goo>();
-            if (!da.GetDataTree(1, out objs))
+            if (!da.GetDataTree(1, out GH_Structure<IGH_Goo> objs))
             {
                 return;
             }
@@ -59,7 +58,7 @@ namespace MxFGrasshopper
                 return;
             }
 
-            var lcs = _currentModel.Value.MxModel.Structure;
+            var structure = _currentModel.Value.MxModel.Structure;
             var ids = new List<int>();
             foreach (var goo in objs.FlattenData())
             {
@@ -94,11 +93,11 @@ namespace MxFGrasshopper
                         break;
 
                     case LoadCombGoo lcGoo:
-                        Structure.AddLoadCombination(lcs, lcGoo);
+                        Structure.AddLoadCombination(structure, lcGoo);
                         break;
 
                     case GH_Point p:
-                        ids.Add(Structure.AddNode(lcs, p.Value.X, p.Value.Y, p.Value.Z, 0));
+                        ids.Add(Structure.AddNode(structure, p.Value.X, p.Value.Y, p.Value.Z, 0));
                         break;
 
                     default:

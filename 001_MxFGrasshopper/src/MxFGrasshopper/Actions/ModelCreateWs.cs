@@ -34,13 +34,13 @@ namespace MxFGrasshopper
         {
             string projectType = "";
             da.GetData(0, ref projectType);
-            string password = "";
-            if (!da.GetData(1, ref password))
+            string loginToken = "";
+            if (!da.GetData(1, ref loginToken))
             {
                 return;
             }
 
-            var loginData = EncryptionUtils.Decrypt(password).Split(',');
+            var loginData = EncryptionUtils.Decrypt(loginToken).Split(',');
 
             var model = new ModelGoo(this, ModelApiType.Cloud);
             var header = model.Value.MxModel.Project.Header;
@@ -61,16 +61,16 @@ namespace MxFGrasshopper
         {
             OnDisplayExpired(true);
 
-            var prevParam = Params.Input[0];
-            var newOption = ComponentUtils.CreateItemList(document, prevParam, GH_ValueListMode.DropDown, -135f, 0f);
+            var input = Params.Input[0];
+            var itemList = ComponentUtils.CreateItemList(document, input, GH_ValueListMode.DropDown, -135f, 0f);
 
             foreach (var item in mProjectType.Keys)
             {
-                newOption.ListItems.Add(new GH_ValueListItem(item, "\"" + item + "\""));
+                itemList.ListItems.Add(new GH_ValueListItem(item, "\"" + item + "\""));
             }
 
-            newOption.SelectItem((int)EMxPackageType.eArcFabric);
-            addedObjs.Add(newOption);
+            itemList.SelectItem((int)EMxPackageType.eArcFabric);
+            addedObjs.Add(itemList);
         }
 
         public override void AddedToDocument(GH_Document document)

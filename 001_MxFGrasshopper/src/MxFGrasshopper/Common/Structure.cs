@@ -105,7 +105,7 @@ namespace MxFGrasshopper.Actions
          if (!Brinofen.StructureDef.Loads.Type.TryGetValue(data.Type.Trim(), out var loadType))
             return 0;
 
-         if (!Brinofen.StructureDef.Loads.Direction.TryGetValue(data.Direction.Trim(), out var flags))
+         if (!Brinofen.StructureDef.Loads.Direction.TryGetValue(data.Direction.Trim(), out var direction))
             return 0;
 
          string begValue = Brinofen.Utils.ToStringIc(data.ValueBegin * 1000.0);
@@ -125,7 +125,7 @@ namespace MxFGrasshopper.Actions
             _ => int.Parse(data.LCase.ToString())
          };
 
-         var mxLoad = new Brinofen.Xml.Load((long)loadType, begValue, endValue, data.DistBegin, data.DistEnd, (long)flags, baseObjId, lCaseId, data.Generated ? 1 : 0);
+         var mxLoad = new Brinofen.Xml.Load((long)loadType, begValue, endValue, data.DistBegin, data.DistEnd, (long)direction, baseObjId, lCaseId, data.Generated ? 1 : 0);
 
          return model.Value.MxModel.Structure.AddLoad(mxLoad, data.Id);
       }
@@ -180,14 +180,14 @@ namespace MxFGrasshopper.Actions
          Brinofen.Xml.Structure structure = model.Value.MxModel.Structure;
          var data = suppGoo.Value;
 
-         string conl = data.Object switch
+         string placementObj = data.Object switch
          {
             NodeGoo nodeGoo => Brinofen.StructureDef.Labels.Node(AddNode(model, nodeGoo)),
             MemberGoo memberGoo => Brinofen.StructureDef.Labels.Member(AddMember(model, memberGoo)),
             _ => data.Object.ToString()
          };
 
-         Brinofen.Xml.Support support = new(structure, data.X, data.Y, data.Z, data.Xr, data.Yr, data.Zr, data.AngleXr, data.AngleYr, data.AngleZr, conl, data.Distance, data.Description);
+         Brinofen.Xml.Support support = new(structure, data.X, data.Y, data.Z, data.Xr, data.Yr, data.Zr, data.AngleXr, data.AngleYr, data.AngleZr, placementObj, data.Distance, data.Description);
          return support.IsValid ? (int)structure.AddSupport(support, data.Id) : 0;
       }
 

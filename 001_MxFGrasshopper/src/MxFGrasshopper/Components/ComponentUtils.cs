@@ -17,7 +17,7 @@ namespace MxFGrasshopper.Components
             // Center vertically on the connected parameter.
             var x = compParam.Attributes.Bounds.Left + shiftX;
             var y = compParam.Attributes.Bounds.Top + (compParam.Attributes.Bounds.Height - obj.Attributes.Bounds.Height) / 2 + shiftY;
-            obj.Attributes.Pivot = new PointF((float)x, (float)y);
+            obj.Attributes.Pivot = new PointF(x, y);
         }
 
         public static GH_ValueList CreateItemList(GH_Document document, IGH_Param compParam, GH_ValueListMode mode, float shiftX = 0f, float shiftY = 0f)

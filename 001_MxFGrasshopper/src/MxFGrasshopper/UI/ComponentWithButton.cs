@@ -116,13 +116,13 @@ namespace MxFGrasshopper.UI
 
       public override GH_ObjectResponse RespondToMouseMove(GH_Canvas sender, GH_CanvasMouseEvent e)
       {
-         Point p2 = GH_Convert.ToPoint(e.CanvasLocation);
+         Point point = GH_Convert.ToPoint(e.CanvasLocation);
          if (e.Button != MouseButtons.None)
          {
             return base.RespondToMouseMove(sender, e);
          }
 
-         if (_buttonArea.Contains(p2))
+         if (_buttonArea.Contains(point))
          {
             if (!_isMouseOver)
             {

@@ -35,7 +35,7 @@ public class LoadData
   public static LoadData ExtractFrom(Load mxLoad, Structure structure)
   {
     // GET FIELDS
-    var loadType = Brinofen.StructureDef.Loads.TypeR.TryGetValue((Load.ELoadType)(int)mxLoad.t, out var typeName) ? typeName : "";
+    var loadType = Brinofen.StructureDef.Loads.TypeR.TryGetValue((Load.ELoadType)mxLoad.t, out var typeName) ? typeName : "";
     var valueBegin = StructureUtils.ParseLoadValue(mxLoad.ValueBegin, structure.ListLCalcs, 3);
     var valueEnd = StructureUtils.ParseLoadValue(mxLoad.ValueEnd, structure.ListLCalcs, 3);
     var distBegin = mxLoad.Placement.GetPosBeginStr(3);
