@@ -118,7 +118,10 @@ namespace MxFGrasshopper
         public override void AddedToDocument(GH_Document document)
         {
             if (document.Context != GH_DocumentContext.Loaded)
+            {
+                base.AddedToDocument(document);
                 return;
+            }
          
             var addedObjs = new List<IGH_DocumentObject>();
             CreateConnectedParams(document, addedObjs);

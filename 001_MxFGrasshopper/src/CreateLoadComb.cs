@@ -63,7 +63,10 @@ namespace MxFGrasshopper
         public override void AddedToDocument(GH_Document document)
         {
             if (document.Context != GH_DocumentContext.Loaded)
+            {
+                base.AddedToDocument(document);
                 return;
+            }
 
             var addedObjs = new List<IGH_DocumentObject>();
             CreateConnectedParams(document, addedObjs);

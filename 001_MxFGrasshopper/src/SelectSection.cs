@@ -59,7 +59,7 @@ public class SelectSection : GH_Component
     }
     public override bool Read(GH_IReader reader) {
         string serialized = "";
-        if(!reader.TryGetString("props", ref serialized) || string.IsNullOrEmpty(serialized)) return true;
+        if(!reader.TryGetString("props", ref serialized) || string.IsNullOrEmpty(serialized)) return base.Read(reader);
         string[] items = serialized.Split('|');
         if(items.Length == 6) {
             DlgData = new Brinofen.SectionDlgDef.Data {

@@ -191,8 +191,8 @@ namespace Grasshopper.Kernel
         public virtual void ExpireSolution(bool recompute) { }
         public void OnDisplayExpired(bool redraw) { }
         public virtual void AddedToDocument(GH_Document document) { }
-        public virtual bool Write(GH_IWriter writer) => true;
-        public virtual bool Read(GH_IReader reader) => true;
+        public virtual bool Write(GH_IWriter writer) { writer.SetString("NickName", NickName); return true; }
+        public virtual bool Read(GH_IReader reader) { var nickName = NickName; reader.TryGetString("NickName", ref nickName); NickName = nickName; return true; }
     }
 
     public abstract class GH_ActiveObject : GH_DocumentObject, IGH_ActiveObject

@@ -160,6 +160,10 @@ namespace MxF.Tests
             var read = new SelectSection();
             read.Read(chunk);
             Assert.Equal(("HE300B", false, true), (read.DlgData.section, read.DlgData.tension, read.DlgData.compression));
+            var withoutProps = new GH_LooseChunk("component");
+            withoutProps.SetString("NickName", "Beam");
+            Assert.True(read.Read(withoutProps));
+            Assert.Equal("Beam", read.NickName);
         }
 
         [Fact]
@@ -370,20 +374,28 @@ namespace MxF.Tests
             var launch = Place(doc, new ModelLaunchMxFrame());
             var button = doc.Objects.OfType<GH_ButtonObject>().Single();
             Assert.Equal("Launch", button.NickName);
+            Assert.Equal("Export the model and launch it with MatrixFrame 2026", launch.Description);
             Set(launch, "Model", model);
+            var other = Place(doc, new ModelLaunchMxFrame());             // a second launch component, not pressed
+            var otherModel = NewModel(doc);
+            otherModel.Value.MxModel.Structure.AddNode(new Brinofen.Xml.Node(7, 2, 3));
+            otherModel.Value.MxModel.Structure.AddNode(new Brinofen.Xml.Node(8, 2, 3));
+            Set(other, "Model", otherModel);
             Solve(doc);
             Assert.Same(model, One<ModelGoo>(launch, "Model"));
-            var before = Directory.GetFiles(Utils.GetTempDirectory(), "MxFGr*.log").Length;
+            var before = Directory.GetFiles(Utils.GetTempDirectory(), "MxFGr*.log");
 
             button.ButtonDown = true;
             Assert.Null(Out(launch, "Model").Single());
+            other.ExpireSolution(true);
+            Assert.Same(otherModel, One<ModelGoo>(other, "Model"));
             button.ButtonDown = false;
             Assert.Same(model, One<ModelGoo>(launch, "Model"));
 
             string[] logs = null;
-            for (int i = 0; i < 100 && (logs = Directory.GetFiles(Utils.GetTempDirectory(), "MxFGr*.log")).Length == before; i++)
+            for (int i = 0; i < 100 && (logs = Directory.GetFiles(Utils.GetTempDirectory(), "MxFGr*.log").Except(before).Where(f => File.ReadAllText(f).Contains("members")).ToArray()).Length == 0; i++)
                 Thread.Sleep(100);
-            Assert.Contains(logs.Select(File.ReadAllText), text => text.Contains("1 nodes, 0 members"));
+            Assert.Equal(new[] { "1 nodes, 0 members" }, logs.Select(f => File.ReadAllText(f).Trim().Split(':').Last().Trim()));
         }
 
         [Fact]

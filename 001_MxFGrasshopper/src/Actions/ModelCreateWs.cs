@@ -77,6 +77,7 @@ namespace MxFGrasshopper
         {
             if (document.Context != GH_DocumentContext.Loaded)
             {
+                base.AddedToDocument(document);
                 return;
             }
 

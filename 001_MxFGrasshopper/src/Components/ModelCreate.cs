@@ -204,7 +204,10 @@ namespace MxFGrasshopper
       public override void AddedToDocument(GH_Document document)
       {
          if (document.Context != GH_DocumentContext.Loaded)
+         {
+            base.AddedToDocument(document);
             return;
+         }
          var addedObjs = new List<IGH_DocumentObject>();
          CreateConnectedParams(document, addedObjs);
          document.UndoUtil.RecordAddObjectEvent("Add inputs of " + Name, addedObjs);

@@ -23,6 +23,7 @@ namespace MxFGrasshopper.Components.Actions
         private bool _isCalculating = false;
         private bool _reCalcScheduled = false;
         private bool _expireOutput = false;
+        private readonly object _calcLock = new object();
         
         private readonly Dictionary<string, CalculationOption> _calculationOptions = new Dictionary<string, CalculationOption>
         {
@@ -116,13 +117,16 @@ namespace MxFGrasshopper.Components.Actions
                 return;
             }
             
-            if (_isCalculating)
+            lock (_calcLock)
             {
-                _reCalcScheduled = true;
-                return;
-            }
+                if (_isCalculating)
+                {
+                    _reCalcScheduled = true;
+                    return;
+                }
 
-            _isCalculating = true;
+                _isCalculating = true;
+            }
             NickName = "Running..";
             RhinoApp.InvokeOnUiThread(new Action(() => OnDisplayExpired(true)));
 
@@ -133,23 +137,23 @@ namespace MxFGrasshopper.Components.Actions
                 do
                 {
                     _reCalcScheduled = false;
-                    if (CurrentModel == null)
+                    var model = CurrentModel;
+                    if (model == null)
                     {
                         success = false;
                         results = LanguageUtils.Lng("IDL_MXDYNAMO_ERROR_CALCULATIONFAILED");
-                        break;
+                        continue;
                     }
 
-                    success = CurrentModel.Value.ApiType == ModelApiType.Cloud
-                        ? CalculateInCloud(CurrentModel.Value, calcOptions, out results)
-                        : CalculateLocally(CurrentModel.Value, calcOptions, out results);
-                } while (_reCalcScheduled);
+                    success = model.Value.ApiType == ModelApiType.Cloud
+                        ? CalculateInCloud(model.Value, calcOptions, out results)
+                        : CalculateLocally(model.Value, calcOptions, out results);
+                } while (IsReCalcScheduled());
 
 
                 NickName = "Calculate";
                 OnDisplayExpired(false);
                 
-                _isCalculating = false;
                 if (success)
                 {
                     _expireOutput = true;
@@ -164,6 +168,16 @@ namespace MxFGrasshopper.Components.Actions
             });
         }
         
+        // a calculation requested while one runs is taken up here; otherwise the calculation ends
+        private bool IsReCalcScheduled()
+        {
+            lock (_calcLock)
+            {
+                _isCalculating = _reCalcScheduled;
+                return _isCalculating;
+            }
+        }
+
         private void CalculateSync(List<CalculationOption> calcOptions)
         {
             if (CurrentModel == null)
@@ -254,7 +268,8 @@ namespace MxFGrasshopper.Components.Actions
 
         protected void OnCalculated(string resultsJson)
         {
-            if (CurrentModel == null)
+            var model = CurrentModel;
+            if (model == null)
             {
                 _resultsGoo = null;
                 return;
@@ -262,7 +277,7 @@ namespace MxFGrasshopper.Components.Actions
             
             var mxfResultsJson = MxFJsonRoot<MxFResultsJson.Result>.Deserialize<MxFResultsJson>(resultsJson);
 
-            _resultsGoo = new ResultsGoo(new ResultsData(mxfResultsJson, CurrentModel.Value, resultsJson));
+            _resultsGoo = new ResultsGoo(new ResultsData(mxfResultsJson, model.Value, resultsJson));
         }
 
         protected void SetOutputData(IGH_DataAccess da)
@@ -341,6 +356,7 @@ namespace MxFGrasshopper.Components.Actions
         {
             if (document.Context != GH_DocumentContext.Open)
             {
+                base.AddedToDocument(document);
                 return;
             }
 

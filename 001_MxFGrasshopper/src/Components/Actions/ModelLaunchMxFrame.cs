@@ -12,9 +12,9 @@ namespace MxFGrasshopper.Components.Actions
     {
         public ModelLaunchMxFrame()
             : base("Launch MatrixFrame", "Launch", 
-                  Utils.IsMxFrameInstalled()
+                  (Utils.IsMxFrameInstalled()
                       ? ""
-                      : LanguageUtils.Lng("IDL_MXFRAME_INSTALLATION_REQUIRED") +
+                      : LanguageUtils.Lng("IDL_MXFRAME_INSTALLATION_REQUIRED")) +
                                             $"Export the model and launch it with {Defines.MxFrameName}", 
                 Defines.MxFrameName, "Actions & Model")
         {
@@ -85,6 +85,7 @@ namespace MxFGrasshopper.Components.Actions
         {
             if (document.Context != GH_DocumentContext.Open)
             {
+                base.AddedToDocument(document);
                 return;
             }
 
@@ -103,6 +104,6 @@ namespace MxFGrasshopper.Components.Actions
         protected override System.Drawing.Bitmap Icon => MxFGrasshopper.Resources.Resources.MxFrame_24;
 
         public override Guid ComponentGuid => new Guid("35b40570-164d-4e0e-abc2-a89129ca0257");
-        static bool _resetSolutionOnRelease = false;
+        bool _resetSolutionOnRelease = false;
     }
 }

@@ -35,7 +35,7 @@ public class CreateLoad : GH_Component
 
   public override void AddedToDocument(GH_Document document)
   {
-    if (document.Context != GH_DocumentContext.Loaded) return;
+    if (document.Context != GH_DocumentContext.Loaded) { base.AddedToDocument(document); return; }
     var addedObjs = new List<IGH_DocumentObject>();
     CreateConnectedParams(document, addedObjs);
     document.UndoUtil.RecordAddObjectEvent("Add inputs of " + Name, addedObjs);
