@@ -30,6 +30,8 @@ namespace Brinofen {
         if(rResultRoot.result != null)
           rResultRoot.output = rResultRoot.result;
       }
+      catch {
+      }
       finally {
         if(rResultRoot == null || ((rResultRoot.error == null) && (rResultRoot.output == null))) {
           rResultRoot = new T();

@@ -62,7 +62,7 @@ namespace Brinofen
 		//	project title when openning / selecting the projects
 		public string Title
 		{
-			get	{return (m_strJobNumber != string.Empty)? m_strJobNumber + " - " + m_strName : m_strName;}
+			get	{return !string.IsNullOrEmpty(m_strJobNumber)? m_strJobNumber + " - " + m_strName : m_strName;}
 		}
 
 		//	estimated hour
@@ -332,7 +332,7 @@ namespace Brinofen
 					}
 					if(strName.Length > 0)
 						project = AddProject(strName, nType, strData);
-					if(p["mxf"] != null)
+					if(project != null && p["mxf"] != null)
 					{
 						//	get mxmldata from xml
 						project.mxmlData = p["mxf"].OuterXml;

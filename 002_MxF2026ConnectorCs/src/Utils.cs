@@ -327,8 +327,9 @@ namespace Brinofen
 
 		public static bool OpenWithMxFrame(string strFile, bool bSPEM, bool bSyncProc, string sOpenOnLaunch = "")
 		{
-			var setupModel = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine
-				, Microsoft.Win32.RegistryView.Registry64).OpenSubKey(MxFrameInfo.RegistryKey);
+			using var baseKey = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine
+				, Microsoft.Win32.RegistryView.Registry64);
+			using var setupModel = baseKey.OpenSubKey(MxFrameInfo.RegistryKey);
 			object objPath = setupModel?.GetValue("RootBin");
 
 			string strPath = null != objPath ? objPath as string : string.Empty;

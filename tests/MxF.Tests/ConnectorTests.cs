@@ -41,9 +41,17 @@ namespace MxF.Tests
             Assert.Equal("1", loaded.Structure.ListMembers[0].s);
             Assert.Equal("F|F|F|0|0|0", loaded.Structure.ListSupports[0].sFFS);
             Assert.Equal("L", loaded.Structure.ListLoads[0].Placement.GetPosEndStr(3));
+            var placement = loaded.Structure.ListLoads[0].Placement;
+            placement.SetPosByString("0", "2");
+            Assert.Equal("2", placement.GetPosEndStr(3));                // a number replaces L
+            Assert.False(placement.Decode("1|2"));
             Assert.True(Model.LoadStructure(loaded.GetStructureXML(), out var again));
             Assert.Equal("dead", again.ListLCases[0].descr);
             Assert.Null(Model.Load(file + ".missing"));
+
+            loaded.Structure.ListLCases[0].descr = "\uD800";                   // a text cut inside a character
+            Assert.ThrowsAny<Exception>(() => loaded.Save(file));
+            using (File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }   // the file is not left open
         }
 
         [Fact]
@@ -62,6 +70,7 @@ namespace MxF.Tests
             Assert.Equal(1, sec.bimat);
             Assert.Equal((int)Section.EBracingType.EBR_TENSION_ONLY, sec.bt);
             Assert.Equal(1, s.AddSection(new Section("HE240A", 3, 0.0), 8)); // same section: merged into 1
+            Assert.Equal(1, s.AddSection(new Section("HE240A", 4, 0.0), 9)); // merged material: the same section
             Assert.Equal(2, s.AddRelease(new Release("0", "", "", "", "", ""), 2));
             Assert.Equal(2, s.AddRelease(new Release("0", "", "", "", "", ""), 6));
 
@@ -171,6 +180,7 @@ namespace MxF.Tests
             var failed = MxFJsonRoot<MxFResultsJson.Result>.Deserialize<MxFResultsJson>("{\"error\":{\"message\":\"m\",\"details\":{\"message\":\"detail\"}}}");
             Assert.Equal("detail", failed.error.GetMessage());
             Assert.Null(failed.output);
+            Assert.Null(MxFJsonRoot<MxFResultsJson.Result>.Deserialize<MxFResultsJson>("null").output);
         }
 
         [Fact]
@@ -247,6 +257,11 @@ namespace MxF.Tests
             Assert.Null(loaded.Preview);
             Assert.True(pm.Remove(loaded));
             Assert.Equal("N/A", new Brinofen.Project(1, "C", "").MaxUCEx);
+
+            Assert.True(pm.LoadXML("<pm name=\"P\"><p pt=\"0\" name=\"\"><mxf/></p></pm>"));   // a nameless project is skipped
+            Assert.Null(pm.Find(""));
+            pm.JobNumber = null;
+            Assert.Equal("P", pm.Title);
         }
 
         [Fact]

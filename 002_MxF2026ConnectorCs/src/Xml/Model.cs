@@ -27,7 +27,7 @@ public class Model
     public bool Save(string strFile)
     {
         XmlSerializer xSerializer = new(GetType());
-        StreamWriter writer = new(strFile);
+        using StreamWriter writer = new(strFile);
         xSerializer.Serialize(writer, this);
         writer.Close();
 

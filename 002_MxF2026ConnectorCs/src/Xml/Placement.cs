@@ -137,6 +137,9 @@ public class Placement
             bReturn &= Utils.TryParseIc(strVals[6], out dPosEnd);
             bReturn &= int.TryParse(strVals[7], out nBaseEnd2);
             break;
+        default:
+            bReturn = false;
+            break;
         }
         return bReturn;
     }
@@ -186,7 +189,9 @@ public class Placement
 
     internal static void ParsePosString(string posStr, ref double dPos, ref int style)
     {
-        if (!Utils.TryParseIc(posStr, out dPos))
+        if (Utils.TryParseIc(posStr, out dPos))
+            style &= ~(int)EStyle.ES_RELPOS_FULL;
+        else
         {
             dPos = 0;
             switch (posStr.ToUpperInvariant())

@@ -107,6 +107,11 @@ namespace Brinofen.Xml
 		/// <returns>The ID ot the section (new or the existing same one)</returns>
 		public int AddSection(Section section, int nID = 0)
         {
+            if (_mergedMaterials.TryGetValue(section.mat, out var newMat))
+                section.mat = newMat;
+            if (_mergedMaterials.TryGetValue(section.mat2, out var newMat2))
+                section.mat2 = newMat2;
+
             var foundSection = ListSections.Find(a => a.descr.Equals(section.descr) && a.mat == section.mat && a.alpha.AlmostEquals(section.alpha));
             if (foundSection != null)
             {
@@ -116,11 +121,6 @@ namespace Brinofen.Xml
                 return foundSection.id;
             }
             
-            if (_mergedMaterials.TryGetValue(section.mat, out var newMat))
-                section.mat = newMat;
-            if (_mergedMaterials.TryGetValue(section.mat2, out var newMat2))
-                section.mat2 = newMat2;
-
             ListSections.Add(section);
             section.id = nID <= 0 ? ListSections.Count : nID;
             return section.id;

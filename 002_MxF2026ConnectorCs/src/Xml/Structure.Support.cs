@@ -244,7 +244,7 @@ namespace Brinofen.Xml
             if (nMembId <= 0) return false;
             if (string.IsNullOrEmpty(sDistance))
                 SetPlacement(Placement.EStyle.ES_MEMBER, nMembId, "0");
-            if (sDistance.TryParseIc(out var dDist))
+            else if (sDistance.TryParseIc(out var dDist))
                 SetPlacement(Placement.EStyle.ES_MEMBER, nMembId, dDist.ToStringIc());
             else if (string.Compare("L", sDistance, StringComparison.OrdinalIgnoreCase) == 0)
                 SetPlacement(Placement.EStyle.ES_MEMBER_LENGTH, nMembId, "0");
